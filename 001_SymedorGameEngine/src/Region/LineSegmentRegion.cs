@@ -30,7 +30,7 @@ namespace Symedor.GameEngine.Region
 
         public int Width { get; set; }
 
-        public override IList<Geometry.Point> Vertices
+        public override IList<Point> Vertices
         {
             get
             {
@@ -41,12 +41,12 @@ namespace Symedor.GameEngine.Region
                 int x1 = (length == 0) ? (0) : ((-DistanceY * Width) / (length * 2));
                 int y1 = (length == 0) ? (0) : ((DistanceX * Width) / (length * 2));
                 // A zero-length segment gives four identical points, a degenerate polygon.
-                return new Geometry.Point[]
+                return new Point[]
                 {
-                    new Geometry.Point(- x1, - y1, this),
-                    new Geometry.Point(DistanceX - x1, DistanceY - y1, this),
-                    new Geometry.Point(DistanceX + x1, DistanceY + y1, this),
-                    new Geometry.Point(x1, y1, this),
+                    new Point(- x1, - y1, this),
+                    new Point(DistanceX - x1, DistanceY - y1, this),
+                    new Point(DistanceX + x1, DistanceY + y1, this),
+                    new Point(x1, y1, this),
                 };
             }
         }

@@ -181,22 +181,17 @@ namespace Symedor.GameEngine.Region
             }
             // With no crossing edges, the shapes overlap only if one lies fully inside the other,
             // which here means every vertex is on the inner side of every edge of the other
-            // polygon.
+            // polygon, for the vertices of either one.
+            bool inside1 = true, inside2 = true;
             foreach (bool b in result1)
             {
-                if (!b)
-                {
-                    return false;
-                }
+                inside1 &= b;
             }
             foreach (bool b in result2)
             {
-                if (!b)
-                {
-                    return false;
-                }
+                inside2 &= b;
             }
-            return true;
+            return inside1 || inside2;
         }
 
         /// <summary>

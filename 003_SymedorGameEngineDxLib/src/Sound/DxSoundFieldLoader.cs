@@ -39,5 +39,13 @@ namespace Symedor.GameEngine.DxLib.Sound
             sound.Looped = attribute.Looped;
             return sound;
         }
+
+        /// <summary>
+        /// A sound file holds one sound, so the list has that one.
+        /// </summary>
+        protected override IList<DxSound> LoadListFromFile(string path, IList<DxSoundFieldAttribute> attributes)
+        {
+            return new List<DxSound> { LoadFromFile(path, attributes) };
+        }
     }
 }
