@@ -33,7 +33,7 @@ namespace Symedor.GameEngine.SimpleAction
             TargetType = targetType;
         }
 
-        public RegionEx(IRegion region, T targetType, int power, bool invincible, int afterDamageInvincibleWindow)
+        public RegionEx(IRegion region, T targetType, int power, bool invincible = false, int afterDamageInvincibleWindow = 0)
             : this(region, targetType)
         {
             Power = power;

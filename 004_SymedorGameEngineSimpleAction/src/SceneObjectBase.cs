@@ -194,17 +194,20 @@ namespace Symedor.GameEngine.SimpleAction
             Life = MaxLife;
         }
 
-        protected void AddDrawable(IDrawable<TParameter> drawable, int x, int y, int zOrder, TParameter parameter)
+        /// <summary>
+        /// The short forms draw at z-order 1, above a background drawn at 0.
+        /// </summary>
+        protected void AddDrawable(IDrawable<TParameter> drawable, int x, int y, int zOrder = 1, TParameter parameter = default(TParameter))
         {
             AddDrawable(drawable, this, x, y, zOrder, parameter);
         }
 
-        protected void AddDrawable(IDrawable<TParameter> drawable, int zOrder, TParameter parameter)
+        protected void AddDrawable(IDrawable<TParameter> drawable, int zOrder = 1, TParameter drawParameter = default(TParameter))
         {
-            AddDrawable(drawable, 0, 0, zOrder, parameter);
+            AddDrawable(drawable, 0, 0, zOrder, drawParameter);
         }
 
-        protected void AddDrawable(IDrawable<TParameter> drawable, IPositionable parent, int offsetX, int offsetY, int zOrder, TParameter parameter)
+        protected void AddDrawable(IDrawable<TParameter> drawable, IPositionable parent, int offsetX, int offsetY, int zOrder, TParameter parameter = default(TParameter))
         {
             if (drawable != null)
             {

@@ -334,7 +334,7 @@ namespace Symedor.GameEngine.Region
         /// Builds four strips of the given thickness touching each side without overlapping this
         /// rectangle; corners are not covered.
         /// </summary>
-        public AdjacentRegions CreateAdjacentRegions(int margin)
+        public AdjacentRegions CreateAdjacentRegions(int margin = 1)
         {
             AdjacentRegions r = new AdjacentRegions();
             r.Left = new RectangleRegion(OffsetX - margin, OffsetY, margin, SizeY);

@@ -134,7 +134,7 @@ namespace BoonStriker.Common
         public ImageHolder()
         {
             // Every marked field must load or the holder stays partly unset.
-            new DxImageFieldLoader().Load("data\\image", this);
+            new DxImageFieldLoader().Load("data/image", this);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace BoonStriker.Common
         public MapHolder()
         {
             // Loading happens in the constructor, so creating a holder reads from disk.
-            new FmfTileFieldLoader().Load("data\\map", this);
+            new FmfTileFieldLoader().Load("data/map", this);
         }
     }
 }

@@ -76,8 +76,8 @@ namespace BoonStriker.Common
                         counter.Reset();
                     }
                     var drawParameter = new DxDrawParameter();
-                    drawParameter.Function = DxDrawParameter.Functions.DrawBlend;
-                    drawParameter.BlendMode = DxDrawParameter.EBlendMode.Sub;
+                    drawParameter.Function = DxDrawParameter.Functions.Blend;
+                    drawParameter.BlendMode = DxDrawParameter.EBlendMode.Subtract;
                     // Subtract blend strength falls from 255 to near 0 as the counter advances;
                     // with Value 15 it is 15*255/30 = 127.
                     drawParameter.BlendParameter = (counter.MaxValue - counter.Value) * 255 / counter.MaxValue;

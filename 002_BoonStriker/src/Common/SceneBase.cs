@@ -1,4 +1,3 @@
-using Symedor.GameEngine.Drawing;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Graphics;
@@ -63,7 +62,7 @@ namespace BoonStriker.Common
         }
 
         public void AddDrawable(
-            IDrawable<DxDrawParameter> drawable, int x, int y, int zOrder, DxDrawParameter parameter)
+            IDrawable<DxDrawParameter> drawable, int x = 0, int y = 0, int zOrder = 0, DxDrawParameter parameter = null)
         {
             // With drawing disabled, drawables are dropped rather than queued.
             if (!DrawEnabled) return;

@@ -32,7 +32,7 @@ namespace BoonStriker.Common {
 			// The loader is given this holder and the data\sound folder, and fills the DxSound
 			// fields above.
 			DxSoundFieldLoader loader = new DxSoundFieldLoader();
-			loader.Load(@"data\sound", this);
+			loader.Load("data/sound", this);
 		}
 	}
 }

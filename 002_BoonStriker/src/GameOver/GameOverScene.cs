@@ -29,7 +29,7 @@ namespace BoonStriker.GameOver
 			drawable.Filled = true;
 			DxDrawParameter parameter = new DxDrawParameter();
 			parameter.Function = DxDrawParameter.Functions.Blend;
-			parameter.BlendMode = DxDrawParameter.EBlendMode.Alpha;
+			parameter.BlendMode = DxDrawParameter.EBlendMode.AlphaBlend;
 			for (int i = 0; i < 120; i++)
 			{
 				// Over 120 frames the black overlay rises from alpha 0 to 253, drawn on a layer

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using BoonStriker.Common;
-using Symedor.GameEngine.Drawing;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Graphics;
 using Symedor.GameEngine.Region;

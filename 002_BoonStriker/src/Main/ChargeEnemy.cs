@@ -26,7 +26,7 @@ namespace BoonStriker.Main
     
     protected override IEnumerator<object> GetWaitEnumerator()
     {      
-      RectangleRegion area = SceneContext.Stage.AreaMap[StageId.CHARGE_ENEMY];
+      RectangleRegion area = SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
       // The idle spot is the arena shrunk by the padding, with its bottom right corner as the
       // start point.
       RectangleRegion stageRegion2 = area.CreateEnlargedRegion(-PADDING_X, -PADDING_Y);
@@ -41,7 +41,7 @@ namespace BoonStriker.Main
     
     protected override IEnumerator<object> GetMainEnumerator()
     {
-      RectangleRegion area = SceneContext.Stage.AreaMap[StageId.CHARGE_ENEMY];
+      RectangleRegion area = SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
       RectangleRegion stageRegion = area.CreateEnlargedRegion(MARGIN, MARGIN);
       RectangleRegion stageRegion2 = area.CreateEnlargedRegion(-PADDING_X, -PADDING_Y);
       int direction = -1;

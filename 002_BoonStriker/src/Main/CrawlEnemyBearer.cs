@@ -1,6 +1,5 @@
 using BoonStriker.Common;
 using BoonStriker.Main;
-using Symedor.GameEngine.Collision;
 using Symedor.GameEngine.Region;
 using Symedor.GameEngine.SimpleAction;
 using System;

@@ -1,5 +1,4 @@
 using BoonStriker.Common;
-using Symedor.GameEngine.Drawing;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Graphics;
 using Symedor.GameEngine.Region;

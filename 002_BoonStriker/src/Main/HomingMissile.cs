@@ -52,7 +52,7 @@ namespace BoonStriker.Main
             SceneContext.Sound.shot.Play();
 
             DxDrawParameter p = new DxDrawParameter();
-            p.Function = DxDrawParameter.Functions.ROTATE;
+            p.Function = DxDrawParameter.Functions.Rotation;
 
             // Flies at most 320 frames, then explodes even if still alive.
             for (int i = 0; i < 320; i++)
@@ -103,7 +103,8 @@ namespace BoonStriker.Main
             DamageRegion = null;
 
             SceneContext.Sound.explode_s.Play();
-            foreach (var item in GetSmallExplodeDeathEnumerator())
+            var enumerator = GetSmallExplodeDeathEnumerator();
+            while (enumerator.MoveNext())
             {
                 yield return null;
             }

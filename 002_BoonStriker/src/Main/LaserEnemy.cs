@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BoonStriker.Common;
 using DxLibDLL;
-using Symedor.GameEngine.Drawing;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Graphics;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BoonStriker.Common;
 using DxLibDLL;
-using Symedor.GameEngine.Drawing;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Graphics;

@@ -51,7 +51,7 @@ namespace BoonStriker.Main
             DamageRegion.Region = null;
             AttackRegion.Region = null;
             var parameter = new DxDrawParameter();
-            parameter.Function = DxDrawParameter.Functions.DrawBlend;
+            parameter.Function = DxDrawParameter.Functions.Blend;
             parameter.BlendMode = DxDrawParameter.EBlendMode.Add;
             // The additive fade runs for 20 frames, from full (255) down to 12; the enumerator
             // then ends, which the boss reads as Finished.

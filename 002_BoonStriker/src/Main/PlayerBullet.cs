@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
-using Symedor.GameEngine.Pooling;
 using Symedor.GameEngine.Region;
 using Symedor.GameEngine.SimpleAction;
 

@@ -34,13 +34,13 @@ namespace BoonStriker.Main
             // Both sprites are rotated by the same angle as the fixed travel direction.
             double angle = Math.Atan2(dy, dx);
             DxDrawParameter p = new DxDrawParameter();
-            p.Function = DxDrawParameter.Functions.ROTATE;
+            p.Function = DxDrawParameter.Functions.Rotation;
             p.RotationAngle = angle;
 
             DxDrawParameter q = new DxDrawParameter();
-            q.Function = DxDrawParameter.Functions.ROTATE2;
+            q.Function = DxDrawParameter.Functions.Rotation | DxDrawParameter.Functions.Blend;
             q.RotationAngle = angle;
-            q.BlendMode = DxDrawParameter.EBlendMode.ADD;
+            q.BlendMode = DxDrawParameter.EBlendMode.Add;
             q.BlendParameter = 127;
             
             // Lifetime is at most 100 frames; after that it ends without the explosion.
@@ -74,7 +74,8 @@ namespace BoonStriker.Main
                     AttackRegion = null;
                     CollisionRegion = null;
 
-                    foreach (var item in GetSmallExplodeDeathEnumerator())
+                    var enumerator = GetSmallExplodeDeathEnumerator();
+                    while (enumerator.MoveNext())
                     {
                         yield return null;
                     }

@@ -118,7 +118,7 @@ namespace BoonStriker.Main {
 						DxRectangle fadeRectangle = new DxRectangle(fieldRegion.X, fieldRegion.Y, 640, 480, System.Drawing.Color.Black);
 						fadeRectangle.Filled = true;
 						DxDrawParameter fadeDrawParameter = new DxDrawParameter();
-						fadeDrawParameter.Function = DxDrawParameter.Functions.AlphaBlend;
+						fadeDrawParameter.Function = DxDrawParameter.Functions.Blend;
 						fadeDrawParameter.BlendMode = DxDrawParameter.EBlendMode.Add;
 
 						// Picks one of the three casting regions. That region stays free of slash

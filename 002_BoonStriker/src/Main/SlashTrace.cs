@@ -59,7 +59,7 @@ namespace BoonStriker.Main
 			DamageRegion = null;
 
 			DxDrawParameter parameter = new DxDrawParameter();
-			parameter.BlendMode = DxDrawParameter.EBlendMode.Alpha;
+			parameter.BlendMode = DxDrawParameter.EBlendMode.AlphaBlend;
 			parameter.Function = DxDrawParameter.Functions.Blend;
 			for (int i = 60; i > 0; i--)
 			{

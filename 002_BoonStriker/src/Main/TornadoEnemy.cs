@@ -85,6 +85,46 @@ namespace BoonStriker.Main
 			}
 		}
 
+		protected override IEnumerator<object> GetMainEnumerator()
+		{
+			// 頭が弱点、胴体の竜巻は触れると痛く、プレイヤーの弾を巻き込む
+			RectangleRegion headRegion = new RectangleRegion(-8, -32, 16, 8) { Parent = this };
+			RectangleRegion bodyRegion = new RectangleRegion(-16, -24, 32, 48) { Parent = this };
+			DamageRegion.Region = headRegion;
+			AttackRegion.Region = bodyRegion;
+
+			List<TornadoBullet> caughtBullets = new List<TornadoBullet>();
+			int releaseCounter = 0;
+			while (true)
+			{
+				Move(Math.Sign(SceneContext.Player.X - X) * 2, 0);
+
+				foreach (PlayerBullet bullet in SceneContext.SceneObjects.OfType<PlayerBullet>().ToList())
+				{
+					if (!bullet.Erased && bullet.Life > 0 && bullet.AttackRegion != null && bullet.AttackRegion.Region.Collides(bodyRegion))
+					{
+						bullet.Erased = true;
+						caughtBullets.Add(new TornadoBullet(SceneContext, bullet, this));
+					}
+				}
+
+				// 体力が減るほど早く撃ち返す
+				if (++releaseCounter >= 30 + 90 * Life / MaxLife && caughtBullets.Count > 0)
+				{
+					foreach (TornadoBullet bullet in caughtBullets)
+					{
+						bullet.Released = true;
+					}
+					caughtBullets.Clear();
+					releaseCounter = 0;
+					SceneContext.Sound.flap.Play();
+				}
+
+				AddDrawable();
+				yield return null;
+			}
+		}
+
 		#endregion
 	}
 }

@@ -5,7 +5,6 @@ using DxLibDLL;
 using Symedor.GameEngine.Util;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Region;
-using Symedor.GameEngine.Physics;
 using Task = System.Collections.Generic.IEnumerator<object>;
 
 namespace BoonStriker.Main {

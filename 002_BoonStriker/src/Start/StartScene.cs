@@ -70,7 +70,7 @@ namespace BoonStriker.Start {
 			}
 
 			DxDrawParameter titleDrawParameter = new DxDrawParameter();
-			titleDrawParameter.Function = DxDrawParameter.Functions.AlphaBlend;
+			titleDrawParameter.Function = DxDrawParameter.Functions.Blend;
 			titleDrawParameter.BlendMode = DxDrawParameter.EBlendMode.Add;
 			titleDrawParameter.BlendParameter = 64;
 			
@@ -91,7 +91,7 @@ namespace BoonStriker.Start {
 				DxRectangle fadeRectangle = new DxRectangle(0, 0, 640, 480, Color.Black);
 				fadeRectangle.Filled = true;
 				DxDrawParameter fadeDrawParameter = new DxDrawParameter();
-				fadeDrawParameter.Function = DxDrawParameter.Functions.AlphaBlend;
+				fadeDrawParameter.Function = DxDrawParameter.Functions.Blend;
 				fadeDrawParameter.BlendMode = DxDrawParameter.EBlendMode.Add;
 				for ( int time = 0; time < 120; time++ ) {
 					// The fade runs over 120 frames, with alpha going from 0 up to 252

@@ -190,7 +190,7 @@ namespace BoonStriker.Top
           
           switch (mainScene.Result)
           {
-            case MainScene.EResult.Cleared:
+            case MainScene.EResult.CLEARED:
             {
               // A negative RecoverLife means full recovery after a clear.
               if (GameConfig.RecoverLife < 0)
