@@ -1,0 +1,117 @@
+using System.Linq;
+using BoonStriker.Common;
+using BoonStriker.Main;
+using BoonStriker.StageSelect;
+using BoonStriker.Start;
+using BoonStriker.Top;
+using Xunit;
+
+namespace BoonStriker.Tests
+{
+    public class GameTests
+    {
+        internal static MainScene StartStage(TopScene top, StageId stageId)
+        {
+            var scene = new MainScene(top) { StageId = stageId };
+            scene.Step();
+            return scene;
+        }
+
+        /// <summary>
+        /// Puts the player on the arena's edge and steps until the boss fight starts.
+        /// </summary>
+        internal static void EnterArena(MainScene scene)
+        {
+            scene.Player.X = 1230;
+            scene.Player.Y = 240;
+            for (int i = 0; i < 200 && !scene.BossBattleReady; i++) scene.Step();
+            Assert.True(scene.BossBattleReady);
+        }
+
+        [Fact]
+        public void ChoosingDifficultySetsGameConfigAndEndsStartScreen()
+        {
+            var top = Game.Start();
+            var start = new StartScene(top);
+            Game.Click(start, 300, 100);
+            // ふつう の項目の上にカーソルを置いてクリック
+            Game.Click(start, 300, 350);
+            Assert.Same(GameConfig.NORMAL, top.GameConfig);
+            Game.Step(start, 121);
+            Assert.True(start.Finished);
+        }
+
+        [Fact]
+        public void ChoosingStageSetsStageIdAndClearedStageIsRefused()
+        {
+            var top = Game.Start();
+            top.StageClearStateMap[StageId.CHARGE_ENEMY] = true;
+            var select = new StageSelectScene(top);
+            // 左上は CHARGE_ENEMY (セル 6, 2)、右上は LASER_ENEMY (セル 30, 2)
+            Game.Click(select, 100, 40);
+            Assert.Equal(StageId.CHARGE_ENEMY, select.StageId);
+            Assert.True(top.Sound.ng.Playing);
+            Game.Step(select, 121);
+            Assert.False(select.Finished);
+
+            Game.Click(select, 490, 40);
+            Assert.Equal(StageId.LASER_ENEMY, select.StageId);
+            Assert.True(top.Sound.ok.Playing);
+            Game.Step(select, 121);
+            Assert.True(select.Finished);
+        }
+
+        [Fact]
+        public void LaserReflectsOffWallsAndEndsWhenLifeRunsOut()
+        {
+            var scene = StartStage(Game.Start(), StageId.LASER_ENEMY);
+            // 壁ブロックはセル (20, 8) から 2x2、x = 320
+            var bouncing = new Laser(scene, 300, 136, 10 << 8, 0, 2);
+            var ending = new Laser(scene, 300, 152, 10 << 8, 0, 1);
+            Game.Step(scene, 4);
+            Assert.Equal(1, bouncing.Life);
+            Assert.True(bouncing.X < 320);
+            int x = bouncing.X;
+            scene.Step();
+            Assert.True(bouncing.X < x);
+            Assert.True(scene.Sound.reflect.Playing);
+            Assert.True(ending.Finished);
+            Assert.DoesNotContain(ending, scene.SceneObjects);
+        }
+
+        [Fact]
+        public void TornadoEnemyCatchesShotsAndThrowsThemBack()
+        {
+            var scene = StartStage(Game.Start(), StageId.TORNADO_ENEMY);
+            EnterArena(scene);
+            var boss = (TornadoEnemy)scene.BossEnemy;
+            var shot = new PlayerBullet(scene);
+            scene.Step();
+            shot.X = boss.X;
+            shot.Y = boss.Y;
+            scene.Step();
+            Assert.True(shot.Erased);
+            var caught = scene.SceneObjects.OfType<TornadoBullet>().Single();
+            Assert.False(caught.Released);
+            for (int i = 0; i < 130 && !caught.Released; i++) scene.Step();
+            Assert.True(caught.Released);
+            Assert.True(scene.Sound.flap.Playing);
+        }
+
+        [Fact]
+        public void CrawlEnemyBearerLosesOneLifePerChildKilled()
+        {
+            var scene = StartStage(Game.Start(), StageId.CRAWL_ENEMY);
+            EnterArena(scene);
+            scene.Step();
+            var child = scene.SceneObjects.OfType<CrawlEnemy>().Single();
+            var shot = new PlayerBullet(scene);
+            scene.Step();
+            shot.X = child.X;
+            shot.Y = child.Y;
+            Game.Step(scene, 2);
+            Assert.Equal(0, child.Life);
+            Assert.Equal(scene.BossEnemy.MaxLife - 1, scene.BossEnemy.Life);
+        }
+    }
+}
