@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using BoonStriker.Common;
 using BoonStriker.Top;
 using DxLibDLL;
@@ -40,6 +41,45 @@ namespace BoonStriker.Tests
             DX.SetMouseInput(1);
             scene.Step();
             DX.SetMouseInput(0);
+        }
+
+        /// <summary>
+        /// The scene of type T that the top scene's flow holds now (its latest one).
+        /// </summary>
+        public static T Current<T>(TopScene top) where T : class
+        {
+            var flags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+            object flow = typeof(EnumeratorSteppableBase).GetField("m_enumerator", flags).GetValue(top);
+            foreach (var field in flow.GetType().GetFields(flags))
+            {
+                if (field.FieldType == typeof(T)) return (T)field.GetValue(flow);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// From the title: opens the difficulty menu, picks the item at height y and waits out the
+        /// fade (ゆとり 300, ふつう 350, VIP 420).
+        /// </summary>
+        public static void ChooseDifficulty(TopScene top, int y)
+        {
+            Click(top, 300, 100);
+            Click(top, 300, y);
+            Step(top, 125);
+        }
+
+        /// <summary>
+        /// Picks the stage face at x, y on the stage select and steps into the stage.
+        /// </summary>
+        public static void ChooseStage(TopScene top, int x, int y)
+        {
+            Click(top, x, y);
+            Step(top, 125);
+        }
+
+        public static void Key(int keyCode, bool held)
+        {
+            DX.SetHitKeyState(keyCode, held);
         }
 
         public static void Release()

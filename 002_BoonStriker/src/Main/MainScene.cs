@@ -101,8 +101,6 @@ namespace BoonStriker.Main
                 GetFramePosition(Stage.AreaMap[m_areaIndex], Player.X, Player.Y, out windowX, out windowY);
                 WindowX = windowX;
                 WindowY = windowY;
-                Stage.FrameRegion.X = WindowX;
-                Stage.FrameRegion.Y = WindowY;
             }
 
             m_playerLifeGauge.X = WindowX + 24;
@@ -233,7 +231,8 @@ namespace BoonStriker.Main
                 // the area; InnerRegion is swapped when the area changes.
                 var reverseAreaRegion = new ReverseRegion(Stage.AreaMap[m_areaIndex]);
                 SceneObjects.Add(Stage);
-                // Only the origin is kept here; X and Y are rewritten every time the camera moves.
+                // The clip is the screen, in the coordinates of the point the stage is drawn at
+                // (-WindowX, -WindowY), so it stays at (0, 0) while the camera moves.
                 Stage.FrameRegion = new RectangleRegion(0, 0, 640, 480);
                 var terrainCollisionRegion = new CombinedRegion();
                 TerrainCollisionRegion = terrainCollisionRegion;
@@ -439,8 +438,6 @@ namespace BoonStriker.Main
                                 Player.Y = playerYs[i];
                                 WindowX = windowXs[i];
                                 WindowY = windowYs[i];
-                                Stage.FrameRegion.X = WindowX;
-                                Stage.FrameRegion.Y = WindowY;
                                 yield return null;
                             }
                             if (openShutter != null)
