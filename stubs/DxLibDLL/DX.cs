@@ -131,6 +131,7 @@ namespace DxLibDLL
         private static readonly Random s_random = new Random();
         private static readonly Stopwatch s_frameWatch = Stopwatch.StartNew();
         private static int s_nextHandle = 1;
+        private static double s_nextFrameTime;
 
         private static bool s_windowMode = true;
         private static string s_title = "";
@@ -207,13 +208,17 @@ namespace DxLibDLL
                     g.DrawImageUnscaled(s_backScreen, 0, 0);
                 }
             }
-            // About 60 frames a second.
-            int wait = 16 - (int)s_frameWatch.ElapsedMilliseconds;
+            // About 60 frames a second; a frame that ran late starts the count anew.
+            s_nextFrameTime += 1000.0 / 60;
+            double wait = s_nextFrameTime - s_frameWatch.Elapsed.TotalMilliseconds;
             if (wait > 0)
             {
-                Thread.Sleep(wait);
+                Thread.Sleep((int)wait);
             }
-            s_frameWatch.Restart();
+            else if (wait < -100)
+            {
+                s_nextFrameTime = s_frameWatch.Elapsed.TotalMilliseconds;
+            }
             return 0;
         }
 
