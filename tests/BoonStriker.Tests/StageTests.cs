@@ -19,24 +19,15 @@ namespace BoonStriker.Tests
         private const int ESCAPE = 1, K = 37;
 
         /// <summary>
-        /// Fails the running stage with Esc and steps through its 200 closing frames.
+        /// Holds Esc (fails) or K (clears, in the debug modes) through the running stage's 200
+        /// closing frames.
         /// </summary>
-        private static MainScene FailStage(TopScene top)
+        private static MainScene EndStage(TopScene top, int keyCode)
         {
             var main = Game.Current<MainScene>(top);
-            Game.Key(ESCAPE, true);
+            Game.Key(keyCode, true);
             Game.Step(top, 203);
-            Game.Key(ESCAPE, false);
-            Assert.True(main.Finished);
-            return main;
-        }
-
-        private static MainScene ClearStage(TopScene top)
-        {
-            var main = Game.Current<MainScene>(top);
-            Game.Key(K, true);
-            Game.Step(top, 203);
-            Game.Key(K, false);
+            Game.Key(keyCode, false);
             Assert.True(main.Finished);
             return main;
         }
@@ -52,7 +43,7 @@ namespace BoonStriker.Tests
             main.Player.Life = 16;
             main.PlayerBulletCount = 10;
             main.HitPlayerBulletCount = 9;
-            ClearStage(top);
+            EndStage(top, K);
             Assert.Equal(MainScene.EResult.CLEARED, main.Result);
             // 90% は S に届かず、ライフ 50% は B に届かない
             Assert.Equal(ResultRank.A, main.HitRateRank);
@@ -75,7 +66,7 @@ namespace BoonStriker.Tests
             Game.ChooseDifficulty(top, 350);
             Game.ChooseStage(top, 100, 40);
             Game.Current<MainScene>(top).Player.Life = 5;
-            var main = FailStage(top);
+            var main = EndStage(top, ESCAPE);
             Assert.Equal(MainScene.EResult.FAILED, main.Result);
             Assert.Equal(ResultRank.D, main.TimeRank);
             Assert.Equal(2, top.RetryCount);
@@ -94,7 +85,7 @@ namespace BoonStriker.Tests
             Game.ChooseDifficulty(top, 420);
             Assert.Same(GameConfig.HARD, top.GameConfig);
             Game.ChooseStage(top, 100, 40);
-            FailStage(top);
+            EndStage(top, ESCAPE);
             Game.Click(top, 300, 300);
             Assert.Equal(-1, top.RetryCount);
             Game.Step(top, 2);
@@ -112,7 +103,7 @@ namespace BoonStriker.Tests
             var top = Game.Start(TopScene.EMode.DEBUG2);
             Game.ChooseDifficulty(top, 300);
             Game.ChooseStage(top, 100, 40);
-            ClearStage(top);
+            EndStage(top, K);
             Game.Click(top, 300, 300);
             Game.Step(top, 2);
             var clear = Game.Current<ClearScene>(top);
