@@ -82,6 +82,17 @@ namespace BoonStriker.Tests
             DX.SetHitKeyState(keyCode, held);
         }
 
+        /// <summary>
+        /// Holds the key for a frame, then releases it for one.
+        /// </summary>
+        public static void Press(ISteppable scene, int keyCode)
+        {
+            Key(keyCode, true);
+            scene.Step();
+            Key(keyCode, false);
+            scene.Step();
+        }
+
         public static void Release()
         {
             DX.SetMouseInput(0);

@@ -4,12 +4,15 @@ using BoonStriker.Main;
 using BoonStriker.StageSelect;
 using BoonStriker.Start;
 using BoonStriker.Top;
+using DxLibDLL;
 using Xunit;
 
 namespace BoonStriker.Tests
 {
     public class GameTests
     {
+        private const int LEFT_CONTROL = 29, B = 48;
+
         internal static MainScene StartStage(TopScene top, StageId stageId)
         {
             var scene = new MainScene(top) { StageId = stageId };
@@ -42,6 +45,17 @@ namespace BoonStriker.Tests
         }
 
         [Fact]
+        public void LeftCtrlTogglesCursorClip()
+        {
+            var top = Game.Start();
+            Assert.True(top.ClipCursor);
+            Game.Press(top, LEFT_CONTROL);
+            Assert.False(top.ClipCursor);
+            Game.Press(top, LEFT_CONTROL);
+            Assert.True(top.ClipCursor);
+        }
+
+        [Fact]
         public void ChoosingStageSetsStageIdAndClearedStageIsRefused()
         {
             var top = Game.Start();
@@ -59,6 +73,46 @@ namespace BoonStriker.Tests
             Assert.True(top.Sound.ok.Playing);
             Game.Step(select, 121);
             Assert.True(select.Finished);
+        }
+
+        [Fact]
+        public void HoldingAttackFiresTowardMouseEveryTwelveFramesAndCountsHits()
+        {
+            var scene = StartStage(Game.Start(), StageId.CHARGE_ENEMY);
+            EnterArena(scene);
+            var boss = scene.BossEnemy;
+            // 自機をボスの左に置き、カーソルでボスを狙う
+            scene.Player.X = boss.X - 80;
+            scene.Player.Y = boss.Y;
+            scene.Step();
+            DX.SetMousePoint(boss.X - scene.WindowPosition.X, boss.Y - scene.WindowPosition.Y);
+            DX.SetMouseInput(1);
+            scene.Step();
+            var shot = scene.SceneObjects.OfType<PlayerBullet>().Single();
+            int x = shot.X, y = shot.Y;
+            scene.Step();
+            Assert.True(shot.X > x);
+            Assert.Equal(y, shot.Y);
+            Game.Step(scene, 10);
+            Assert.Equal(1, scene.PlayerBulletCount);
+            scene.Step();
+            DX.SetMouseInput(0);
+            Assert.Equal(2, scene.PlayerBulletCount);
+            Game.Step(scene, 20);
+            Assert.True(scene.HitPlayerBulletCount > 0);
+            Assert.True(boss.Life < boss.MaxLife);
+        }
+
+        [Theory]
+        [InlineData(TopScene.EMode.DEBUG, true)]
+        [InlineData(TopScene.EMode.NORMAL, false)]
+        public void BKeyTogglesBarrierOnlyInDebugModes(TopScene.EMode mode, bool toggles)
+        {
+            var scene = StartStage(Game.Start(mode), StageId.CHARGE_ENEMY);
+            Game.Press(scene, B);
+            Assert.Equal(toggles, scene.Player.Barriered);
+            Game.Press(scene, B);
+            Assert.False(scene.Player.Barriered);
         }
 
         [Fact]
