@@ -6,6 +6,7 @@ using DxLibDLL;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.DxLib.Input;
 using Symedor.GameEngine.Geometry;
+using Symedor.GameEngine.Graphics;
 using Symedor.GameEngine.Region;
 using Symedor.GameEngine.Util;
 using Xunit;
@@ -73,6 +74,33 @@ namespace BoonStriker.Tests
             // 箱の中に収まる線分、線分の中に収まる箱
             Assert.True(new LineSegmentRegion(2, 5, 8, 5, 2).Collides(box));
             Assert.True(new LineSegmentRegion(0, 50, 100, 50, 40).Collides(new RectangleRegion(48, 48, 4, 4)));
+            Assert.Equal(8, new LineSegmentRegion(2, 5, 8, 5, 2).MaxX);
+        }
+
+        private class Recorder : IDrawable<string>
+        {
+            public readonly List<string> Drawn = new List<string>();
+
+            public void Draw(int x, int y, string parameter)
+            {
+                Drawn.Add(parameter);
+            }
+        }
+
+        [Fact]
+        public void ContainerDrawsByZOrderThenPositionAndKeepsEqualPositions()
+        {
+            var recorder = new Recorder();
+            var container = new DrawableContainer<string>();
+            container.Add(recorder, null, 0, 0, 1, "frame");
+            container.Add(recorder, null, 0, 0, 1, "bar");
+            container.Add(recorder, null, 5, 0, 0, "back");
+            container.Draw(0, 0, null);
+            Assert.Equal(new[] { "back", "bar", "frame" }, recorder.Drawn);
+            var position = new DrawablePosition(null, 0, 0, 1);
+            var same = new DrawablePosition(null, 0, 0, 1);
+            Assert.Equal(0, position.CompareTo(position));
+            Assert.Equal(-position.CompareTo(same), same.CompareTo(position));
         }
 
         private class SolidTileRegion : TileRegionBase<int>
@@ -96,6 +124,7 @@ namespace BoonStriker.Tests
             Assert.False(region.Collides(outside));
             region.Infinite = true;
             Assert.True(region.Collides(outside));
+            Assert.True(((IRegion)region).Infinite);
         }
 
         [Fact]
@@ -196,6 +225,8 @@ namespace BoonStriker.Tests
             public ITile<int> named;
             [FmfTileField]
             public ITile<int> missing;
+            [FmfTileField]
+            public ITile<int> second { get; set; }
         }
 
         [Fact]
@@ -205,12 +236,14 @@ namespace BoonStriker.Tests
             Directory.CreateDirectory(Path.Combine(folder, "sub"));
             File.WriteAllBytes(Path.Combine(folder, "sub", "stage.fmf"), Fmf(1, 1, 8, new byte[] { 1 }, new byte[] { 2 }));
             File.WriteAllBytes(Path.Combine(folder, "first.fmf"), Fmf(1, 1, 8, new byte[] { 3 }));
+            File.WriteAllBytes(Path.Combine(folder, "second.fmf"), Fmf(1, 1, 8, new byte[] { 4 }));
             var holder = new MapHolder();
             new FmfTileFieldLoader().Load(folder, holder);
             Assert.Equal(2, holder.stage.Count);
             Assert.Equal(2, holder.stage[1][0, 0]);
             Assert.Equal(3, holder.first[0, 0]);
             Assert.Equal(1, holder.named[0, 0]);
+            Assert.Equal(4, holder.second[0, 0]);
             Assert.Null(holder.missing);
         }
 

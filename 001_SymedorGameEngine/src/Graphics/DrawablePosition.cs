@@ -61,9 +61,16 @@ namespace Symedor.GameEngine.Graphics
             {
                 return result;
             }
-            // Equal positions never compare as 0, so sorting is not stable and an item does not
-            // compare equal to itself.
-            return 1;
+            // Equal positions are ordered newest first, so a SortedList keeps both and draws the
+            // one added later under the other; only an item itself compares as 0.
+            return other.m_serial.CompareTo(m_serial);
         }
+
+        private static long s_serialCount;
+
+        /// <summary>
+        /// The creation number, which orders positions that are otherwise equal.
+        /// </summary>
+        private readonly long m_serial = s_serialCount++;
     }
 }

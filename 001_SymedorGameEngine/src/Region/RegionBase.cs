@@ -207,9 +207,8 @@ namespace Symedor.GameEngine.Region
             foreach (Point vertex in Vertices)
             {
                 v = vertex[dimension];
-                // The difference can overflow for values far apart, such as a first comparison
-                // against Int32.MinValue with a positive vertex.
-                if ((v - result1) * sign > 0)
+                // Compares rather than subtracts, which could overflow against the start value.
+                if (v.CompareTo(result1) * sign > 0)
                 {
                     result1 = v;
                 }

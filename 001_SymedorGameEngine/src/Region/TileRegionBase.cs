@@ -19,7 +19,11 @@ namespace Symedor.GameEngine.Region
         /// <summary>
         /// タイルの範囲外にもセルが続いているとみなすかどうか。
         /// </summary>
-        public bool Infinite { get; set; }
+        public new bool Infinite
+        {
+            get { return base.Infinite; }
+            set { base.Infinite = value; }
+        }
 
         /// <summary>
         /// タイル。

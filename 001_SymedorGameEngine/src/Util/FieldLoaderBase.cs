@@ -30,12 +30,11 @@ namespace Symedor.GameEngine.Util
         public void Load(string directoryPath,
             object holder)
         {
-            // FilterAttribute with flags 0 selects public instance fields and properties by
-            // attribute flags; members are then filtered by the attribute type below.
+            // Takes every public instance field and property; the attribute type is read below.
             foreach (MemberInfo memberInfo in holder.GetType().FindMembers(MemberTypes.Field | MemberTypes.Property,
                 BindingFlags.Instance | BindingFlags.Public,
-                Type.FilterAttribute,
-                0))
+                (member, criteria) => true,
+                null))
             {
                 // fetch the member type
                 Type memberType;
@@ -89,14 +88,14 @@ namespace Symedor.GameEngine.Util
                     {
                         // the file is supported
                         // check the type match
-                        if ((typeof(T) == memberType) || (typeof(T).IsSubclassOf(memberType)))
+                        if (memberType.IsAssignableFrom(typeof(T)))
                         {
                             // find a file match
                             loadResult = LoadFromFile(filePath, attributes);
                             break;
                         }
                         else
-                            if ((typeof(IList<T>) == memberType) || (typeof(IList<T>).IsSubclassOf(memberType)))
+                            if (memberType.IsAssignableFrom(typeof(IList<T>)))
                             {
                                 // find a file match
                                 loadResult = LoadListFromFile(filePath, attributes);
