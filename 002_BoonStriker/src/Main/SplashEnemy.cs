@@ -95,13 +95,13 @@ namespace BoonStriker.Main
                     //移動範囲内に収める
                     if (X < moveRegion.MinX || moveRegion.MaxX <= X)
                     {
-                        // The direction is flipped rather than clamped, so the boss can poke a
-                        // little past the region before it turns back.
-                        dx = -dx;
+                        // The direction is turned inward rather than clamped, so the boss can poke
+                        // a little past the region before it turns back.
+                        dx = (X < moveRegion.MinX) ? Math.Abs(dx) : -Math.Abs(dx);
                     }
                     if (Y < moveRegion.MinY || moveRegion.MaxY < Y)
                     {
-                        dy = -dy;
+                        dy = (Y < moveRegion.MinY) ? Math.Abs(dy) : -Math.Abs(dy);
                     }
                     yield return null;
                     // The walk can end early only after a share of its frames equal to the
@@ -150,11 +150,11 @@ namespace BoonStriker.Main
                     //移動範囲内に収める
                     if (X < moveRegion.MinX || moveRegion.MaxX <= X)
                     {
-                        dx = -dx;
+                        dx = (X < moveRegion.MinX) ? Math.Abs(dx) : -Math.Abs(dx);
                     }
                     if (Y < moveRegion.MinY || moveRegion.MaxY < Y)
                     {
-                        dy = -dy;
+                        dy = (Y < moveRegion.MinY) ? Math.Abs(dy) : -Math.Abs(dy);
                     }
                     yield return null;
                 }
