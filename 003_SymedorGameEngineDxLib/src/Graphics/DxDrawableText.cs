@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Text;
 using Symedor.GameEngine.Graphics;
 
 namespace Symedor.GameEngine.DxLib.Graphics
@@ -22,13 +21,13 @@ namespace Symedor.GameEngine.DxLib.Graphics
 
         public override void Draw(int x, int y, DxDrawParameter parameter)
         {
-            // The library takes the string length in bytes, so this is the UTF-8 byte count, not
-            // the character count.
-            var byteCount = Encoding.UTF8.GetByteCount(Text);
+            // The library takes the string length in characters, as the string reaches it in
+            // UTF-16, not in bytes.
+            var length = Text.Length;
 
             // Without a font handle the library's default font is measured, matching the draw call
             // below.
-            int sizeX = Font == null ? DxLibDLL.DX.GetDrawStringWidth(Text, byteCount) : DxLibDLL.DX.GetDrawStringWidthToHandle(Text, byteCount, Font.Handle);
+            int sizeX = Font == null ? DxLibDLL.DX.GetDrawStringWidth(Text, length) : DxLibDLL.DX.GetDrawStringWidthToHandle(Text, length, Font.Handle);
 
             var left = OffsetX + x;
             // Alignment shifts the left edge by the measured width, e.g. width 80 centred at 100
