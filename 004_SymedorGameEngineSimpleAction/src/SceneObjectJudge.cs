@@ -44,7 +44,9 @@ namespace Symedor.GameEngine.SimpleAction
                         {
                             foreach (U damager in damageList)
                             {
-                                if (damager.DamageRegion.Region != null
+                                // An object never hits itself, even where its own zones overlap.
+                                if (!ReferenceEquals(attacker, damager)
+                                    && damager.DamageRegion.Region != null
                                     && attacker.AttackRegion.Region.Collides(damager.DamageRegion.Region))
                                 {
                                     attacker.Attacked(damager);

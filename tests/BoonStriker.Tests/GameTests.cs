@@ -5,6 +5,7 @@ using BoonStriker.StageSelect;
 using BoonStriker.Start;
 using BoonStriker.Top;
 using DxLibDLL;
+using Symedor.GameEngine.SimpleAction;
 using Xunit;
 
 namespace BoonStriker.Tests
@@ -101,6 +102,17 @@ namespace BoonStriker.Tests
             Game.Step(scene, 20);
             Assert.True(scene.HitPlayerBulletCount > 0);
             Assert.True(boss.Life < boss.MaxLife);
+        }
+
+        [Fact]
+        public void JudgeHitsTheOverlappingTargetNotTheAttackerItself()
+        {
+            var scene = StartStage(Game.Start(), StageId.CHARGE_ENEMY);
+            var missile = new HomingMissile(scene, scene.Player.X, scene.Player.Y, 256, 0);
+            // 攻撃と被弾が同じ対象の物体
+            missile.DamageRegion.TargetType = TargetTypes.Player;
+            new SceneObjectJudge().Judge<TargetTypes, MainSceneObjectBase>(new MainSceneObjectBase[] { missile, scene.Player });
+            Assert.True(scene.Player.Life < scene.Player.MaxLife);
         }
 
         [Theory]
