@@ -27,7 +27,7 @@ namespace BoonStriker.StageResult
         {
             // Offscreen 640x480 buffer owned by this scene; it is deleted only when the loop exits
             // normally.
-            int hScreen = DX.MakeScreen(640, 480, DxDefine.FALSE);
+            int hScreen = DX.MakeScreen(640, 480, DX.FALSE);
             DxImage image = new DxImage(hScreen);
             // Hit rate divides by at least 1, so a stage with no shots fired shows 0% instead of
             // throwing.
@@ -42,13 +42,13 @@ namespace BoonStriker.StageResult
                 // The screenshot is copied fresh each frame because the filters below modify the
                 // buffer in place.
                 DX.SetDrawScreen(hScreen);
-                DX.DrawGraph(0, 0, TopScene.ScreenshotHandle, DxDefine.FALSE);
-                DX.SetDrawScreen(DxDefine.DX_SCREEN_BACK);
+                DX.DrawGraph(0, 0, TopScene.ScreenshotHandle, DX.FALSE);
+                DX.SetDrawScreen(DX.DX_SCREEN_BACK);
                 
                 // Blur strength grows 8 per frame and is capped at 1000, reached at i = 125.
-                DX.GraphFilter(hScreen, DxDefine.DX_GRAPH_FILTER_GAUSS, 8, Math.Min(1000, i * 8));
+                DX.GraphFilter(hScreen, DX.DX_GRAPH_FILTER_GAUSS, 8, Math.Min(1000, i * 8));
                 // At i = 200 the mono filter gets -60 and 7; i stops there, so the effect settles.
-                DX.GraphFilter(hScreen, DxDefine.DX_GRAPH_FILTER_MONO, (-60 * i) / 200, (7 * i) / 200);
+                DX.GraphFilter(hScreen, DX.DX_GRAPH_FILTER_MONO, (-60 * i) / 200, (7 * i) / 200);
 
                 AddDrawable(image, 0, 0, 0, null);
                 foreach (var item in list)
