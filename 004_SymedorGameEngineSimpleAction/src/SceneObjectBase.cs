@@ -92,7 +92,7 @@ namespace Symedor.GameEngine.SimpleAction
             }
         }
 
-        IList<DrawablePositionParmeter> m_drawableList = new List<DrawablePositionParmeter>();
+        IList<DrawablePositionParameter> m_drawableList = new List<DrawablePositionParameter>();
         #endregion
 
         public SceneObjectBase()
@@ -211,14 +211,14 @@ namespace Symedor.GameEngine.SimpleAction
         {
             if (drawable != null)
             {
-                DrawablePositionParmeter param = new DrawablePositionParmeter(drawable, new DrawablePosition(parent, offsetX, offsetY, zOrder), parameter);
+                DrawablePositionParameter param = new DrawablePositionParameter(drawable, new DrawablePosition(parent, offsetX, offsetY, zOrder), parameter);
                 m_drawableList.Add(param);
             }
         }
 
         public void Draw()
         {
-            foreach (DrawablePositionParmeter param in m_drawableList)
+            foreach (DrawablePositionParameter param in m_drawableList)
             {
                 DrawItem(param.Drawable, param.Position, param.Parameter);
             }
@@ -395,7 +395,7 @@ namespace Symedor.GameEngine.SimpleAction
             y = (int)((dy * abs) / dabs);
         }
 
-        protected class DrawablePositionParmeter
+        protected class DrawablePositionParameter
         {
             public IDrawable<TParameter> Drawable { get; private set; }
 
@@ -403,7 +403,7 @@ namespace Symedor.GameEngine.SimpleAction
 
             public TParameter Parameter { get; private set; }
 
-            public DrawablePositionParmeter(IDrawable<TParameter> drawable, DrawablePosition position, TParameter parameter)
+            public DrawablePositionParameter(IDrawable<TParameter> drawable, DrawablePosition position, TParameter parameter)
             {
                 Drawable = drawable;
                 Position = position;

@@ -42,15 +42,15 @@ namespace Symedor.GameEngine.SimpleAction
                     {
                         if (attacker.AttackRegion.Region != null)
                         {
-                            foreach (U damager in damageList)
+                            foreach (U target in damageList)
                             {
                                 // An object never hits itself, even where its own zones overlap.
-                                if (!ReferenceEquals(attacker, damager)
-                                    && damager.DamageRegion.Region != null
-                                    && attacker.AttackRegion.Region.Collides(damager.DamageRegion.Region))
+                                if (!ReferenceEquals(attacker, target)
+                                    && target.DamageRegion.Region != null
+                                    && attacker.AttackRegion.Region.Collides(target.DamageRegion.Region))
                                 {
-                                    attacker.Attacked(damager);
-                                    damager.Damaged(attacker);
+                                    attacker.Attacked(target);
+                                    target.Damaged(attacker);
 
                                     // Each attacker hits at most one object per target flag, the
                                     // first colliding one in enumeration order. An object with

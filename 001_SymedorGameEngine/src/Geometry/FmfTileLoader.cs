@@ -12,7 +12,7 @@ namespace Symedor.GameEngine.Geometry
         /// <summary>
         /// Signature compared with the first 4 bytes as read by ReadInt32, which is little-endian.
         /// </summary>
-        private readonly int FILE_INDENTIFIER = 0x5F464D46;
+        private readonly int FILE_IDENTIFIER = 0x5F464D46;
 
         /// <summary>
         /// Loads the stream and constructs an array of SimpleTiles.
@@ -23,7 +23,7 @@ namespace Symedor.GameEngine.Geometry
             using (BinaryReader reader = new BinaryReader(stream))
             {
                 // check the file format
-                if (reader.ReadInt32() != FILE_INDENTIFIER)
+                if (reader.ReadInt32() != FILE_IDENTIFIER)
                 {
                     // the specified stream is not a FMF file
                     throw new IOException("illegal file format");

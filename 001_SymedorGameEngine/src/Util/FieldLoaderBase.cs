@@ -56,10 +56,10 @@ namespace Symedor.GameEngine.Util
                         continue;
                 }
                 // check if have specified attributes
-                object[] attriv = memberInfo.GetCustomAttributes(typeof(AttributeType),
+                object[] attributeObjects = memberInfo.GetCustomAttributes(typeof(AttributeType),
                     true);
-                List<AttributeType> attributes = new List<AttributeType>(attriv.Length);
-                foreach (Object attr in attriv)
+                List<AttributeType> attributes = new List<AttributeType>(attributeObjects.Length);
+                foreach (Object attr in attributeObjects)
                 {
                     attributes.Add((AttributeType)attr);
                 }

@@ -29,9 +29,9 @@ namespace BoonStriker.Main
       RectangleRegion area = SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
       // The idle spot is the arena shrunk by the padding, with its bottom right corner as the
       // start point.
-      RectangleRegion stageRegion2 = area.CreateEnlargedRegion(-PADDING_X, -PADDING_Y);
-      X = stageRegion2.MaxX;
-      Y = stageRegion2.MaxY;
+      RectangleRegion innerRegion = area.CreateEnlargedRegion(-PADDING_X, -PADDING_Y);
+      X = innerRegion.MaxX;
+      Y = innerRegion.MaxY;
       while (true)
       {
         AddDrawable(SceneContext.Image.charge_enemy[0], 768);
@@ -43,12 +43,12 @@ namespace BoonStriker.Main
     {
       RectangleRegion area = SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
       RectangleRegion stageRegion = area.CreateEnlargedRegion(MARGIN, MARGIN);
-      RectangleRegion stageRegion2 = area.CreateEnlargedRegion(-PADDING_X, -PADDING_Y);
+      RectangleRegion innerRegion = area.CreateEnlargedRegion(-PADDING_X, -PADDING_Y);
       int direction = -1;
       RectangleRegion bodyRegion = new RectangleRegion(-24, -12, 48, 24) {Parent = this};
 
-      X = stageRegion2.MaxX;
-      Y = stageRegion2.MaxY;
+      X = innerRegion.MaxX;
+      Y = innerRegion.MaxY;
       AttackRegion.Region = bodyRegion;
       DamageRegion.Region = bodyRegion;
 
@@ -124,9 +124,9 @@ namespace BoonStriker.Main
         }
         
         // Reenters at a random height, then walks in until it touches the padded arena.
-        Y = DX.GetRand(stageRegion2.SizeY - 1) + MARGIN;
+        Y = DX.GetRand(innerRegion.SizeY - 1) + MARGIN;
         
-        while (!bodyRegion.Collides(stageRegion2))
+        while (!bodyRegion.Collides(innerRegion))
         {
           Move(direction * 2, 0);
           parameter.Mirrored = direction > 0;

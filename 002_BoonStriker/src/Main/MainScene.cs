@@ -160,8 +160,8 @@ namespace BoonStriker.Main
                 m_areaIndex = 64;
                 // Two buffers that are swapped every frame so area entry can be found by comparing
                 // last frame with this frame without reallocating.
-                var prevAreaCtr = new Dictionary<int, bool>();
-                var areaCtr = new Dictionary<int, bool>();
+                var prevAreaOverlaps = new Dictionary<int, bool>();
+                var areaOverlaps = new Dictionary<int, bool>();
                 IList<ITile<int>> map;
 
                 // Each boss has its own map; some maps are shared by more than one boss. An
@@ -221,7 +221,7 @@ namespace BoonStriker.Main
                     // If several areas contain the start point, the last one in enumeration order
                     // wins.
                     bool prevCol = Player.CollisionRegion.Collides(kvp.Value);
-                    areaCtr[kvp.Key] = prevCol;
+                    areaOverlaps[kvp.Key] = prevCol;
                     if (prevCol)
                     {
                         m_areaIndex = kvp.Key;
@@ -303,21 +303,21 @@ namespace BoonStriker.Main
                         }
 
                         {
-                            // Swap, then refill areaCtr, so prevAreaCtr holds last frame's
-                            // overlaps.
-                            var tmpAreaCtr = prevAreaCtr;
-                            prevAreaCtr = areaCtr;
-                            areaCtr = tmpAreaCtr;
+                            // Swap, then refill areaOverlaps, so prevAreaOverlaps holds last
+                            // frame's overlaps.
+                            var tmpAreaOverlaps = prevAreaOverlaps;
+                            prevAreaOverlaps = areaOverlaps;
+                            areaOverlaps = tmpAreaOverlaps;
                             foreach (var kvp in Stage.AreaMap)
                             {
-                                areaCtr[kvp.Key] = Player.CollisionRegion.Collides(kvp.Value);
+                                areaOverlaps[kvp.Key] = Player.CollisionRegion.Collides(kvp.Value);
                             }
-                            foreach (var item in prevAreaCtr)
+                            foreach (var item in prevAreaOverlaps)
                             {
                                 // An area counts as entered when the player overlaps it now and
                                 // did not last frame. Area 79 is the boss arena; once inside, no
                                 // further area change happens.
-                                if (m_areaIndex != 79 && areaCtr[item.Key] && !item.Value)
+                                if (m_areaIndex != 79 && areaOverlaps[item.Key] && !item.Value)
                                 {
                                     m_areaIndex = item.Key;
                                     reverseAreaRegion.InnerRegion = Stage.AreaMap[m_areaIndex];

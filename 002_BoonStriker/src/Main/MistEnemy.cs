@@ -51,7 +51,7 @@ namespace BoonStriker.Main
             //前フレーム（ゲージ値）
             var before = base.Life;
 
-            bool wonderedSince = true;
+            bool spawning = true;
             int mistCount;
             while (true)
             {
@@ -62,7 +62,7 @@ namespace BoonStriker.Main
                 // target count was reached.
                 if (Life < before)
                 {
-                    wonderedSince = true;
+                    spawning = true;
                 }
 
                 if (m_mists.Count < mistCount)
@@ -70,7 +70,7 @@ namespace BoonStriker.Main
                     //霧を生成し、規定数まで出す
                     m_mistCounter.Step();
                     // One mist is added every 8 frames, and only while spawning is on.
-                    if (wonderedSince && m_mistCounter.Value == 0)
+                    if (spawning && m_mistCounter.Value == 0)
                     {
                         var mist = new Mist(SceneContext);
                         m_mists.Add(mist);
@@ -78,7 +78,7 @@ namespace BoonStriker.Main
                         {
                             // Once the count is met, spawning stays off until the boss takes
                             // damage again, so mists that fade out are not replaced by time alone.
-                            wonderedSince = false;
+                            spawning = false;
                         }
                         // Each new mist appears within 16 pixels of the boss on each axis.
                         mist.X = X + DxLibDLL.DX.GetRand(32) - 16;
@@ -112,8 +112,8 @@ namespace BoonStriker.Main
             const int nearRange = 80;
 
             //算出
-            var dists = new int[m_mists.Count];
-            var distVX = new int[m_mists.Count];
+            var forceXs = new int[m_mists.Count];
+            var forceYs = new int[m_mists.Count];
             // Finished mists are removed after the arrays are sized, so the arrays can be longer
             // than the list; only the first Count entries are used.
             m_mists.RemoveAll(x => x.Finished);
@@ -135,16 +135,16 @@ namespace BoonStriker.Main
                     //ボスから近いと離れようとする
                     GetVector(a, ((fixRange << PositionFractionalBitCount) - fpDist) / 8, out aVX, out aVY);
                 }
-                // dists holds the X force and distVX holds the Y force, both in fixed point.
-                dists[i] += aVX;
-                distVX[i] += aVY;
+                // Both forces are in fixed point.
+                forceXs[i] += aVX;
+                forceYs[i] += aVY;
 
                 //ボスの周りを回る
                 GetVector(a, 1 << (PositionFractionalBitCount - 2), out aVX, out aVY);
                 // Swapping the components of the radial vector (x += y, y -= x) gives a
                 // perpendicular push, so the mists circle the boss.
-                dists[i] += aVY;
-                distVX[i] -= aVX;
+                forceXs[i] += aVY;
+                forceYs[i] -= aVX;
 
                 //近くの霧同士は離れようとする
                 for (int j = 0; j < i; j++)
@@ -156,10 +156,10 @@ namespace BoonStriker.Main
                     if (fpDist < (nearRange << PositionFractionalBitCount))
                     {
                         b.GetVector(a, ((nearRange << PositionFractionalBitCount) - fpDist) / 16, out aVX, out aVY);
-                        dists[i] += aVX;
-                        distVX[i] += aVY;
-                        dists[j] -= aVX;
-                        distVX[j] -= aVY;
+                        forceXs[i] += aVX;
+                        forceYs[i] += aVY;
+                        forceXs[j] -= aVX;
+                        forceYs[j] -= aVY;
                     }
                 }
             }
@@ -169,8 +169,8 @@ namespace BoonStriker.Main
                 var a = m_mists[i];
                 // The total force is turned into whole pixels and capped at 6 per axis per frame,
                 // so a large pile-up cannot fling a mist.
-                a.X += Math.Max(-6, Math.Min(6, dists[i] >> PositionFractionalBitCount));
-                a.Y += Math.Max(-6, Math.Min(6, distVX[i] >> PositionFractionalBitCount));
+                a.X += Math.Max(-6, Math.Min(6, forceXs[i] >> PositionFractionalBitCount));
+                a.Y += Math.Max(-6, Math.Min(6, forceYs[i] >> PositionFractionalBitCount));
             }
 
             base.AfterStep();

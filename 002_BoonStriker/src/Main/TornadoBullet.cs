@@ -105,11 +105,11 @@ namespace BoonStriker.Main
             AttackRegion = null;
             CollisionRegion = null;
             // Falls with a speed that grows by one pixel per frame each frame, for 100 frames.
-            var newFpDY3 = 0;
+            var fallFpDY = 0;
             for (int i = 1; i <= 100; ++i)
             {
-                newFpDY3 += 1 << PositionFractionalBitCount;
-                MoveFixedPoint(0, newFpDY3);
+                fallFpDY += 1 << PositionFractionalBitCount;
+                MoveFixedPoint(0, fallFpDY);
                 AddDrawable(SceneContext.Image.bullet, 1024);
                 yield return null;
             }

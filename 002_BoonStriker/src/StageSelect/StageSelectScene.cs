@@ -56,8 +56,8 @@ namespace BoonStriker.StageSelect
             {
                 AddDrawable(m_tiledDrawable, 0, 0, SceneBase.ZOrder.BACKGROUND, null);
                 // Every menu child is cast to StageMenuItem; any other child type throws.
-                foreach (StageMenuItem tmpItem in m_menuManager.Children)
-                    tmpItem.Draw();
+                foreach (StageMenuItem item in m_menuManager.Children)
+                    item.Draw();
             }
 
             base.AfterStep();
