@@ -69,10 +69,9 @@ namespace Symedor.GameEngine.Util
                 // extension is used.
                 foreach (AttributeType attribute in attributes)
                 {
-                    FieldAttribute fieldAttribute = (FieldAttribute)attribute;
-                    if (fieldAttribute.FileName != null)
+                    if (attribute.FileName != null)
                     {
-                        path = fieldAttribute.FileName;
+                        path = attribute.FileName;
                         break;
                     }
                 }

@@ -24,8 +24,7 @@ namespace Symedor.GameEngine.Util
             ICollection<T> tempChildren = new List<T>(m_children);
             foreach (T child in tempChildren)
             {
-                ISteppable steppable = (ISteppable) child;
-                steppable.Step();
+                child.Step();
             }
             // Removal happens after all children have stepped, so a child finishing this frame
             // still got its final Step.

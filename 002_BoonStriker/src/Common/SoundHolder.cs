@@ -31,8 +31,7 @@ namespace BoonStriker.Common {
 		public SoundHolder() {
 			// The loader is given this holder and the data\sound folder, and fills the DxSound
 			// fields above.
-			DxSoundFieldLoader loader = new DxSoundFieldLoader();
-			loader.Load("data/sound", this);
+			new DxSoundFieldLoader().Load("data/sound", this);
 		}
 	}
 }

@@ -31,9 +31,8 @@ namespace BoonStriker.Common
                 // window moves are followed.
                 DX.RECT tmpRect;
                 DX.GetWindowCRect(out tmpRect);
-                var tmpRectangle = new Rectangle(tmpRect.left, tmpRect.top, tmpRect.right - tmpRect.left,
+                Cursor.Clip = new Rectangle(tmpRect.left, tmpRect.top, tmpRect.right - tmpRect.left,
                     tmpRect.bottom - tmpRect.top);
-                Cursor.Clip = tmpRectangle;
             }
             else
             {

@@ -59,8 +59,7 @@ namespace BoonStriker.Main
                 Move(DX, DY);
 
                 // Each direction has four images; for example, Left with pose 2 gives index 6.
-                var tmpImage = SceneContext.Image.player[(int)direction*4 + WALK_INDEXES[i]];
-                AddDrawable(tmpImage, SceneBase.ZOrder.CHARACTER, null);
+                AddDrawable(SceneContext.Image.player[(int)direction*4 + WALK_INDEXES[i]], SceneBase.ZOrder.CHARACTER, null);
                 // Barrier blinks, shown two frames then hidden two.
                 if (Barriered && i/2%2 == 0)
                     AddDrawable(SceneContext.Image.barrier, SceneBase.ZOrder.CHARACTER + 1, null);

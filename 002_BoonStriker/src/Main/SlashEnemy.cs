@@ -86,7 +86,7 @@ namespace BoonStriker.Main {
 				// which is the apex. Landing resets oldSpeedY to −1, so the upward launch itself
 				// does not trigger.
 				if ( (oldSpeedY * speedY) <= 0 ) {
-					SlashBullet slashBullet = new SlashBullet(this.SceneContext, this.X, this.Y);
+					new SlashBullet(this.SceneContext, this.X, this.Y);
 					m_slashCounter.Reset();
 				}
 

@@ -75,9 +75,6 @@ namespace BoonStriker.Main
 
 		protected override IEnumerator<object> GetWaitEnumerator()
 		{
-			DxRectangle debugDrawable1 = new DxRectangle(-8, -32, 16, 8, Color.Green);
-			DxRectangle debugDrawable2 = new DxRectangle(-16, -24, 32, 48, Color.Green);
-
 			while (true)
 			{
 				AddDrawable();

@@ -27,8 +27,7 @@ namespace Symedor.GameEngine.DxLib.Graphics
             switch (attributes.Count)
             {
                 case 1:
-                    var attribute = attributes[0];
-                    SetImageProperty(image, attribute);
+                    SetImageProperty(image, attributes[0]);
                     break;
                 case 0:
                     break;
