@@ -56,8 +56,8 @@ namespace BoonStriker
         new MyEngine
         {
           FillScreen = false,
-          ScreenSizeX = 640,
-          ScreenSizeY = 480,
+          ScreenSizeX = GlobalConstant.WINDOW_WIDTH,
+          ScreenSizeY = GlobalConstant.WINDOW_HEIGHT,
           Title = "Boon Striker"
         }.Execute();
       }

@@ -21,7 +21,7 @@ namespace BoonStriker.Clear
 				// The clear image is drawn for at least one frame, even when attack is already
 				// held on entry.
 				skip = Input.attack.TurnedOn;
-				AddDrawable(Image.clear, 0, 0, 0);
+				AddDrawable(Image.clear, 0, 0, ZOrder.BACKGROUND);
 				yield return null;
 
 				if (skip)
@@ -124,7 +124,7 @@ namespace BoonStriker.Clear
 
 			// This is an offscreen buffer that gets blurred and darkened every frame; it is freed
 			// once the loop ends.
-			int screenHandle = DX.MakeScreen(GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT, 0);
+			int screenHandle = DX.MakeScreen(GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT, DX.FALSE);
 			DxImage screen = new DxImage(screenHandle);
 
 			#endregion
@@ -133,7 +133,7 @@ namespace BoonStriker.Clear
 			while (!Input.attack.TurnedOn)
 			{
 				DX.SetDrawScreen(screenHandle);
-				DX.DrawGraph(0, 0, Image.clear.Handle, 0);
+				DX.DrawGraph(0, 0, Image.clear.Handle, DX.FALSE);
 
 				DX.SetDrawScreen(DX.DX_SCREEN_BACK);
 				// Blur strength rises by 8 per frame up to 1000, and brightness drops by 2 per
@@ -141,7 +141,7 @@ namespace BoonStriker.Clear
 				DX.GraphFilter(screenHandle, DX.DX_GRAPH_FILTER_GAUSS, 8, Math.Min(1000, count * 8));
 				DX.GraphFilter(screenHandle, 4, 0, 0, Math.Max(-255, -count * 2), 0);
 
-				AddDrawable(screen, 0, 0, 0);
+				AddDrawable(screen, 0, 0, ZOrder.BACKGROUND);
 
 				foreach (var r in rankList)
 				{

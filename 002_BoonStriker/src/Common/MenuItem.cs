@@ -80,7 +80,7 @@ namespace BoonStriker.Common
                     drawParameter.BlendMode = DxDrawParameter.EBlendMode.Subtract;
                     // Subtract blend strength falls from 255 to near 0 as the counter advances;
                     // with Value 15 it is 15*255/30 = 127.
-                    drawParameter.BlendParameter = (counter.MaxValue - counter.Value) * 255 / counter.MaxValue;
+                    drawParameter.BlendParameter = (counter.MaxValue - counter.Value) * DxDrawParameter.MAX_BLEND_PARAMETER_VALUE / counter.MaxValue;
 
                     //カーソルの描画
                     AddDrawable(SceneContext.Image.menu_cursor[0], SelectRegion.MinX - X, SelectRegion.MinY - Y, ZOrder, drawParameter);

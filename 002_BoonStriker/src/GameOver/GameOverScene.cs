@@ -21,7 +21,7 @@ namespace BoonStriker.GameOver
 				{
 					break;
 				}
-				AddDrawable(Image.game_over, 0, 0, 0);
+				AddDrawable(Image.game_over, 0, 0, ZOrder.BACKGROUND);
 				yield return null;
 			}
 
@@ -34,9 +34,9 @@ namespace BoonStriker.GameOver
 			{
 				// Over 120 frames the black overlay rises from alpha 0 to 253, drawn on a layer
 				// above the game-over image.
-				parameter.BlendParameter = i * 255 / 120;
-				AddDrawable(drawable, 0, 0, 1792, parameter);
-				AddDrawable(Image.game_over, 0, 0, 0);
+				parameter.BlendParameter = i * DxDrawParameter.MAX_BLEND_PARAMETER_VALUE / 120;
+				AddDrawable(drawable, 0, 0, ZOrder.EFFECT, parameter);
+				AddDrawable(Image.game_over, 0, 0, ZOrder.BACKGROUND);
 				yield return null;
 			}
 		}

@@ -34,7 +34,7 @@ namespace BoonStriker.Main
       Y = innerRegion.MaxY;
       while (true)
       {
-        AddDrawable(SceneContext.Image.charge_enemy[0], 768);
+        AddDrawable(SceneContext.Image.charge_enemy[0], SceneBase.ZOrder.CHARACTER);
         yield return null;
       }
     }
@@ -76,7 +76,7 @@ namespace BoonStriker.Main
             break;
           }
           parameter.Mirrored = direction > 0;
-          AddDrawable(SceneContext.Image.charge_enemy[0], 768, parameter);
+          AddDrawable(SceneContext.Image.charge_enemy[0], SceneBase.ZOrder.CHARACTER, parameter);
           yield return null;
         }
         
@@ -99,7 +99,7 @@ namespace BoonStriker.Main
           }
           MoveFixedPoint(fpDX, fpDY);
           parameter.Mirrored = direction > 0;
-          AddDrawable(SceneContext.Image.charge_enemy[1], 768, parameter);
+          AddDrawable(SceneContext.Image.charge_enemy[1], SceneBase.ZOrder.CHARACTER, parameter);
           yield return null;
         }
         
@@ -130,7 +130,7 @@ namespace BoonStriker.Main
         {
           Move(direction * 2, 0);
           parameter.Mirrored = direction > 0;
-          AddDrawable(SceneContext.Image.charge_enemy[0], 768, parameter);
+          AddDrawable(SceneContext.Image.charge_enemy[0], SceneBase.ZOrder.CHARACTER, parameter);
           yield return null;
         }
       }
@@ -166,7 +166,7 @@ namespace BoonStriker.Main
           {
             MoveFixedPoint(fpDX, fpDY);
             parameter.Mirrored = direction > 0;
-            AddDrawable(SceneContext.Image.charge_enemy[1], 768, parameter);
+            AddDrawable(SceneContext.Image.charge_enemy[1], SceneBase.ZOrder.CHARACTER, parameter);
             yield return null;
           }
         }

@@ -28,7 +28,7 @@ namespace BoonStriker.Main
     {
       while (true)
       {
-        AddDrawable(SceneContext.Image.crawl_enemy_bearer, 767);
+        AddDrawable(SceneContext.Image.crawl_enemy_bearer, SceneBase.ZOrder.CHARACTER - 1);
         yield return null;
       }
     }
@@ -57,13 +57,13 @@ namespace BoonStriker.Main
           // Waits 40 frames after each spawn before it can spawn again.
           for (int i = 0; i < 40; ++ i)
           {
-            AddDrawable(SceneContext.Image.crawl_enemy_bearer, 767);
+            AddDrawable(SceneContext.Image.crawl_enemy_bearer, SceneBase.ZOrder.CHARACTER - 1);
 	          yield return null;
 	        }
 	      }
 	      else
 	      {
-	        AddDrawable(SceneContext.Image.crawl_enemy_bearer, 767);
+	        AddDrawable(SceneContext.Image.crawl_enemy_bearer, SceneBase.ZOrder.CHARACTER - 1);
 	        yield return null;
 	      }
       }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BoonStriker.Common;
 using Symedor.GameEngine;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.SimpleAction;
@@ -94,7 +95,7 @@ namespace BoonStriker.Main
                 MoveFixedPoint(m_fpDX, m_fpDY);
                 p.RotationAngle = Math.Atan2(m_fpDY, m_fpDX);
                 // Alternates the two frames every 4 frames.
-                AddDrawable(SceneContext.Image.splash_bullet[i / 4 % 2], 1024, p);
+                AddDrawable(SceneContext.Image.splash_bullet[i / 4 % 2], SceneBase.ZOrder.BULLET, p);
                 yield return null;
             }
 

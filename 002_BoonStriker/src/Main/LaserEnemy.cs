@@ -18,12 +18,12 @@ namespace BoonStriker.Main
         }
 
         /// <summary>
-        /// Parks the boss at the right edge of area 79, vertically centred, until the battle
+        /// Parks the boss at the right edge of the boss area, vertically centred, until the battle
         /// starts.
         /// </summary>
         protected override IEnumerator<object> GetWaitEnumerator()
         {
-            var tmpArea = SceneContext.Stage.AreaMap[79];
+            var tmpArea = SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
             X = tmpArea.MaxX;
             Y = tmpArea.MinY + tmpArea.SizeY / 2;
 
@@ -36,7 +36,7 @@ namespace BoonStriker.Main
 
         protected override IEnumerator<object> GetMainEnumerator()
         {
-            var tmpArea = SceneContext.Stage.AreaMap[79];
+            var tmpArea = SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
             // One rectangle serves as both attack and damage shape, so hitting and being hit use
             // the same area.
             var tmpBodyRegion = new RectangleRegion(-24, -12, 48, 36)

@@ -117,8 +117,8 @@ namespace BoonStriker.Main
             string roundCountStr = string.Format("×{0}", TopScene.RetryCount >= 0 ? TopScene.RetryCount.ToString() : "∞");
             var lifeCount = new DxDrawableText(roundCountStr, Color.White);
             lifeCount.Font = TopScene.SmallEdgeFont;
-            AddDrawable(lifeCount, 200 + WindowX, 8 + WindowY, 1536);
-            AddDrawable(Image.heart, 180 + WindowX, 10 + WindowY, 1536);
+            AddDrawable(lifeCount, 200 + WindowX, 8 + WindowY, ZOrder.TEXT);
+            AddDrawable(Image.heart, 180 + WindowX, 10 + WindowY, ZOrder.TEXT);
 
             base.AfterStep();
         }
@@ -145,8 +145,8 @@ namespace BoonStriker.Main
         /// </summary>
         private void GetFramePosition(IRegion areaRegion, int playerX, int playerY, out int frameX, out int frameY)
         {
-            frameX = Math.Min(Math.Max(playerX - 640 / 2, areaRegion.MinX), areaRegion.MaxX - 640);
-            frameY = Math.Min(Math.Max(playerY - 480 / 2, areaRegion.MinY), areaRegion.MaxY - 480);
+            frameX = Math.Min(Math.Max(playerX - GlobalConstant.WINDOW_WIDTH / 2, areaRegion.MinX), areaRegion.MaxX - GlobalConstant.WINDOW_WIDTH);
+            frameY = Math.Min(Math.Max(playerY - GlobalConstant.WINDOW_HEIGHT / 2, areaRegion.MinY), areaRegion.MaxY - GlobalConstant.WINDOW_HEIGHT);
         }
 
         protected override IEnumerator<object> GetEnumerator()
@@ -157,7 +157,7 @@ namespace BoonStriker.Main
                 var counter = new LoopCounter(12);
                 // Placeholder index used until an area containing the player start point is found
                 // below; if none matches, AreaMap must still contain this key.
-                m_areaIndex = 64;
+                m_areaIndex = Stage.CellIndex.AREA_MIN;
                 // Two buffers that are swapped every frame so area entry can be found by comparing
                 // last frame with this frame without reallocating.
                 var prevAreaOverlaps = new Dictionary<int, bool>();
@@ -233,7 +233,7 @@ namespace BoonStriker.Main
                 SceneObjects.Add(Stage);
                 // The clip is the screen, in the coordinates of the point the stage is drawn at
                 // (-WindowX, -WindowY), so it stays at (0, 0) while the camera moves.
-                Stage.FrameRegion = new RectangleRegion(0, 0, 640, 480);
+                Stage.FrameRegion = new RectangleRegion(0, 0, GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT);
                 var terrainCollisionRegion = new CombinedRegion();
                 TerrainCollisionRegion = terrainCollisionRegion;
                 terrainCollisionRegion.Children.Add(Stage.CollisionRegion);
@@ -315,9 +315,9 @@ namespace BoonStriker.Main
                             foreach (var item in prevAreaOverlaps)
                             {
                                 // An area counts as entered when the player overlaps it now and
-                                // did not last frame. Area 79 is the boss arena; once inside, no
-                                // further area change happens.
-                                if (m_areaIndex != 79 && areaOverlaps[item.Key] && !item.Value)
+                                // did not last frame. Once inside the boss arena, no further area
+                                // change happens.
+                                if (m_areaIndex != Stage.CellIndex.BOSS_AREA && areaOverlaps[item.Key] && !item.Value)
                                 {
                                     m_areaIndex = item.Key;
                                     reverseAreaRegion.InnerRegion = Stage.AreaMap[m_areaIndex];
@@ -453,7 +453,7 @@ namespace BoonStriker.Main
 
                         // Entering the boss arena waits for the boss gauge to be ready before the
                         // boss timer starts, so time spent on the intro is not counted.
-                        if (m_areaIndex == 79)
+                        if (m_areaIndex == Stage.CellIndex.BOSS_AREA)
                         {
                             PlayerEnteredBossArea = true;
                             while (!m_bossLifeGauge.Ready)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BoonStriker.Common;
 using Symedor.GameEngine.DxLib;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
@@ -42,8 +43,8 @@ namespace BoonStriker.Main
                 {
                     break;
                 }
-                // Layer 767 puts mists just below the boss sprite at 768.
-                AddDrawable(image, 767);
+                // One layer below the characters puts mists just below the boss sprite.
+                AddDrawable(image, SceneBase.ZOrder.CHARACTER - 1);
                 yield return null;
             }
 
@@ -57,8 +58,8 @@ namespace BoonStriker.Main
             // then ends, which the boss reads as Finished.
             for (int i = 20; i > 0; i--)
             {
-                parameter.BlendParameter = 255 * i / 20;
-                AddDrawable(image, 767, parameter);
+                parameter.BlendParameter = DxDrawParameter.MAX_BLEND_PARAMETER_VALUE * i / 20;
+                AddDrawable(image, SceneBase.ZOrder.CHARACTER - 1, parameter);
                 yield return null;
             }
         }

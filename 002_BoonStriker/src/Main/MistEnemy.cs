@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BoonStriker.Common;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Graphics;
@@ -33,7 +34,7 @@ namespace BoonStriker.Main
 		{
             while (true)
             {
-                AddDrawable(SceneContext.Image.mist_enemy, 768);
+                AddDrawable(SceneContext.Image.mist_enemy, SceneBase.ZOrder.CHARACTER);
                 yield return null;
             }
 		}
@@ -93,7 +94,7 @@ namespace BoonStriker.Main
                 // point.
                 MoveFixedPoint(fpDX2, fpDY2);
 
-                AddDrawable(SceneContext.Image.mist_enemy, 768);
+                AddDrawable(SceneContext.Image.mist_enemy, SceneBase.ZOrder.CHARACTER);
 
                 yield return null;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using BoonStriker.Common;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Util;
 using System.Drawing;
@@ -42,7 +43,7 @@ namespace BoonStriker.Main
 			DxDrawParameter parameter = new DxDrawParameter();
 			parameter.Function = DxDrawParameter.Functions.Blend;
 			parameter.BlendMode = DxDrawParameter.EBlendMode.Add;
-			parameter.BlendParameter = 255;
+			parameter.BlendParameter = DxDrawParameter.MAX_BLEND_PARAMETER_VALUE;
 
 			// Each frame moves forward by m_speed along the path. A speed of 0 or less would never
 			// end the loop.
@@ -56,7 +57,7 @@ namespace BoonStriker.Main
 				line.OffsetY2 = Math.Max(minY, Math.Min(maxY, (m_startY * (fullLength - i - m_length) + this.Y * (i + m_length)) / fullLength));
 
 				// Offsets are in absolute coordinates, so the object's own position is subtracted.
-				AddDrawable(line, -X, -Y, 1792, parameter);
+				AddDrawable(line, -X, -Y, SceneBase.ZOrder.EFFECT, parameter);
 				yield return null;
 			}
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BoonStriker.Common;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Region;
@@ -66,7 +67,7 @@ namespace BoonStriker.Main
                     yield break;
                 }
                 MoveFixedPoint(fpDX, fpDY);
-                AddDrawable(SceneContext.Image.bullet, 1024);
+                AddDrawable(SceneContext.Image.bullet, SceneBase.ZOrder.BULLET);
                 yield return null;
             }
         }

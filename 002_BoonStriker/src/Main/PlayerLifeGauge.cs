@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BoonStriker.Common;
 using Symedor.GameEngine;
 using Symedor.GameEngine.SimpleAction;
 using Symedor.GameEngine.DxLib.Graphics;
@@ -26,9 +27,9 @@ namespace BoonStriker.Main
                 // Bar width scales life to 0..128 pixels, e.g. life 50 of 100 gives 64; MaxLife
                 // must be nonzero.
                 lifeGauge.SizeX = SceneContext.Player.Life * 128 / SceneContext.Player.MaxLife;
-                AddDrawable(SceneContext.Image.player_life_frame, 1536, null);
+                AddDrawable(SceneContext.Image.player_life_frame, SceneBase.ZOrder.TEXT, null);
                 // Same depth as the frame; the bar is added after it.
-                AddDrawable(lifeGauge, 1536, null);
+                AddDrawable(lifeGauge, SceneBase.ZOrder.TEXT, null);
                 yield return null;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BoonStriker.Common;
 using Symedor.GameEngine;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.SimpleAction;
@@ -49,7 +50,7 @@ namespace BoonStriker.Main
                 if (Life != 0)
                 {
                     MoveFixedPoint(dx, dy);
-                    AddDrawable(SceneContext.Image.slash_bullet, 1024, p);
+                    AddDrawable(SceneContext.Image.slash_bullet, SceneBase.ZOrder.BULLET, p);
                     // Early frames have too little history for indices 1..3; those afterimages are
                     // skipped until it fills.
                     try
@@ -57,9 +58,9 @@ namespace BoonStriker.Main
                         for (int j = 1; j <= 3; j++)
                         {
                             var pos = PositionHistoryList[j];
-                            // Depth 1023 draws the afterimages just beneath the head at 1024,
-                            // additively at half strength.
-                            AddDrawable(SceneContext.Image.slash_bullet, pos, 0, 0, 1023, q);
+                            // One below the bullet layer draws the afterimages just beneath the
+                            // head, additively at half strength.
+                            AddDrawable(SceneContext.Image.slash_bullet, pos, 0, 0, SceneBase.ZOrder.BULLET - 1, q);
                         }
                     }
                     catch (ArgumentOutOfRangeException)

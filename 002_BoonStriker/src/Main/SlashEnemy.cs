@@ -4,6 +4,7 @@ using System.Linq;
 
 using DxLibDLL;
 
+using BoonStriker.Common;
 using Symedor.GameEngine.Util;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Region;
@@ -37,9 +38,8 @@ namespace BoonStriker.Main {
 		}
 		
 		protected override Task GetMainEnumerator() {
-			// Area 79 is the boss arena. The casting regions and the slash field are measured from
-			// it.
-			RectangleRegion fieldRegion = this.SceneContext.Stage.AreaMap[79];
+			// The casting regions and the slash field are measured from the boss arena.
+			RectangleRegion fieldRegion = this.SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
 
 			RectangleRegion[] castingRegionArray = {
 				new RectangleRegion(0, 0, 160, 160),
@@ -96,9 +96,9 @@ namespace BoonStriker.Main {
 				// Slash flash overlay: SLASH1 for the first 3 counter steps after a reset, then
 				// SLASH2 for the next 3.
 				if ( m_slashCounter.Value > (m_slashCounter.MaxValue - 3) ) {
-					this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH1], 1024, drawParameter);
+					this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH1], SceneBase.ZOrder.BULLET, drawParameter);
 				} else if ( m_slashCounter.Value > (m_slashCounter.MaxValue - 6) ) {
-					this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH2], 1024, drawParameter);
+					this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH2], SceneBase.ZOrder.BULLET, drawParameter);
 				}
 
 				yield return null;
@@ -115,7 +115,7 @@ namespace BoonStriker.Main {
 						castCount = 0;
 					}
 					if ( castCount > 0 ) {
-						DxRectangle fadeRectangle = new DxRectangle(fieldRegion.X, fieldRegion.Y, 640, 480, System.Drawing.Color.Black);
+						DxRectangle fadeRectangle = new DxRectangle(fieldRegion.X, fieldRegion.Y, GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT, System.Drawing.Color.Black);
 						fadeRectangle.Filled = true;
 						DxDrawParameter fadeDrawParameter = new DxDrawParameter();
 						fadeDrawParameter.Function = DxDrawParameter.Functions.Blend;
@@ -134,7 +134,7 @@ namespace BoonStriker.Main {
 									fadeDrawParameter.BlendParameter = Math.Min(192, Math.Min(timer * 40, (50 - timer) * 40));
 									// Offset by −X,−Y to cancel the enemy-relative origin, so the
 									// rectangle sits at the arena origin.
-									this.AddDrawable(fadeRectangle, -this.X, -this.Y, 512, fadeDrawParameter);
+									this.AddDrawable(fadeRectangle, -this.X, -this.Y, SceneBase.ZOrder.BACKGROUND_EFFECT, fadeDrawParameter);
 									if ( (timer % 2) == 0 ) {
 										double theta = (DX.GetRand(1023) * (Math.PI * 2)) / 1024;
 										int x = (int) (this.X + Math.Cos(theta) * 48);
@@ -176,9 +176,9 @@ namespace BoonStriker.Main {
 								this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.STAND2]);
 								slashDrawParameter.Mirrored = ((timer / 8) % 2 == 0);
 								if ( (timer % 8) < 2 ) {
-									this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH1], 1024, slashDrawParameter);
+									this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH1], SceneBase.ZOrder.BULLET, slashDrawParameter);
 								} else if ( (timer % 8) < 4 ) {
-									this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH2], 1024, slashDrawParameter);
+									this.AddDrawable(this.SceneContext.Image.slash_enemy[ImageIndex.SLASH2], SceneBase.ZOrder.BULLET, slashDrawParameter);
 								}
 								yield return null;
 							}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using BoonStriker.Common;
 using Symedor.GameEngine.Util;
 using Symedor.GameEngine.Region;
 using System.Drawing;
@@ -52,7 +53,7 @@ namespace BoonStriker.Main
 
 				// Power falls from 400 to 20 over the twenty active frames.
 				AttackRegion.Power = 20 * i;
-				AddDrawable(lineSegment, null, 0, 0, 1024);
+				AddDrawable(lineSegment, null, 0, 0, SceneBase.ZOrder.BULLET);
 				yield return null;
 			}
 			AttackRegion = null;
@@ -65,8 +66,8 @@ namespace BoonStriker.Main
 			{
 				// Alpha starts above 255 (382 at i=60) and only drops below 255 after about twenty
 				// frames, so the fade holds briefly before it begins.
-				parameter.BlendParameter = 255 * i / 40;
-				AddDrawable(lineSegment, null, 0, 0, 1024, parameter);
+				parameter.BlendParameter = DxDrawParameter.MAX_BLEND_PARAMETER_VALUE * i / 40;
+				AddDrawable(lineSegment, null, 0, 0, SceneBase.ZOrder.BULLET, parameter);
 				yield return null;
 			}
 		}

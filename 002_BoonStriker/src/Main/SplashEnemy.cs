@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BoonStriker.Common;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.Graphics;
@@ -34,7 +35,7 @@ namespace BoonStriker.Main
 			parameter.Mirrored = true;
             while (true)
             {
-                AddDrawable(SceneContext.Image.splash_enemy, 768, parameter);
+                AddDrawable(SceneContext.Image.splash_enemy, SceneBase.ZOrder.CHARACTER, parameter);
                 yield return null;
             }
 		}
@@ -44,7 +45,7 @@ namespace BoonStriker.Main
 		/// </summary>
 		protected override IEnumerator<object> GetMainEnumerator()
 		{
-            var area = SceneContext.Stage.AreaMap[79];
+            var area = SceneContext.Stage.AreaMap[Stage.CellIndex.BOSS_AREA];
             var moveRegion = area.CreateEnlargedRegion(-48, -48);
 
             var bodyRegion = new RectangleRegion(-8, -16, 16, 32);
@@ -91,7 +92,7 @@ namespace BoonStriker.Main
                             parameter.Mirrored = true;
                         }
                     }
-                    AddDrawable(SceneContext.Image.splash_enemy, 768, parameter);
+                    AddDrawable(SceneContext.Image.splash_enemy, SceneBase.ZOrder.CHARACTER, parameter);
                     //移動範囲内に収める
                     if (X < moveRegion.MinX || moveRegion.MaxX <= X)
                     {
@@ -146,7 +147,7 @@ namespace BoonStriker.Main
                             parameter.Mirrored = true;
                         }
                     }
-                    AddDrawable(SceneContext.Image.splash_enemy, 768, parameter);
+                    AddDrawable(SceneContext.Image.splash_enemy, SceneBase.ZOrder.CHARACTER, parameter);
                     //移動範囲内に収める
                     if (X < moveRegion.MinX || moveRegion.MaxX <= X)
                     {

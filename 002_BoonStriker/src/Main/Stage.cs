@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using BoonStriker.Common;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Graphics;
 using Symedor.GameEngine.Geometry;
@@ -101,7 +102,7 @@ namespace BoonStriker.Main
 			#region 落下式天井のデータを収集する
 
 			// The area layer holds start points, shutters and area cells rather than terrain.
-			ITile<int> areaTile = tileList[3];
+			ITile<int> areaTile = tileList[Layer.AREA];
 
 			Dictionary<int, Boundary> areaExtreme = new Dictionary<int,Boundary>();
 			VerticalShutters = new List<VerticalShutter>();
@@ -226,7 +227,7 @@ namespace BoonStriker.Main
 		{
 			while (true)
 			{
-				AddDrawable(m_tiledDrawable, 0);
+				AddDrawable(m_tiledDrawable, SceneBase.ZOrder.BACKGROUND);
 				yield return null;
 			}
 		}

@@ -26,10 +26,10 @@ namespace BoonStriker.Main
             for (int i = 0; i < m_diffXs.Length; ++i)
             {
                 // Thirty frames make one swing, sin(i*pi/15) reaching about plus or minus 16 px.
-                // The z-order splits the phases into drawing behind (767) for the outer quarters
-                // and in front (1024) for the middle, which fakes depth.
+                // The z-order splits the phases into drawing behind the boss for the outer
+                // quarters and in front of it for the middle, which fakes depth.
                 m_diffXs[i] = -(int)(Math.Sin(i * Math.PI / 15) * 16);
-                m_zOrders[i] = (i < (m_diffXs.Length / 4) || (m_diffXs.Length * 3 / 4) < i ) ? 767 : 1024;
+                m_zOrders[i] = (i < (m_diffXs.Length / 4) || (m_diffXs.Length * 3 / 4) < i ) ? SceneBase.ZOrder.CHARACTER - 1 : SceneBase.ZOrder.BULLET;
             }
         }
 
@@ -87,7 +87,7 @@ namespace BoonStriker.Main
                     goto death;
                 }
                 MoveFixedPoint(fpDX, fpDY);
-                AddDrawable(SceneContext.Image.bullet, 1024);
+                AddDrawable(SceneContext.Image.bullet, SceneBase.ZOrder.BULLET);
                 yield return null;
             }
             yield break;
@@ -110,7 +110,7 @@ namespace BoonStriker.Main
             {
                 fallFpDY += 1 << PositionFractionalBitCount;
                 MoveFixedPoint(0, fallFpDY);
-                AddDrawable(SceneContext.Image.bullet, 1024);
+                AddDrawable(SceneContext.Image.bullet, SceneBase.ZOrder.BULLET);
                 yield return null;
             }
         }

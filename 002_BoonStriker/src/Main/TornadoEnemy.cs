@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 
+using BoonStriker.Common;
 using Symedor.GameEngine.DxLib;
 using Symedor.GameEngine.Util;
 using Symedor.GameEngine.DxLib.Graphics;
@@ -34,7 +35,7 @@ namespace BoonStriker.Main
 
 		private void AddDrawable()
 		{
-			AddDrawable(SceneContext.Image.tornado_enemy_head, 0, -32, 768);
+			AddDrawable(SceneContext.Image.tornado_enemy_head, 0, -32, SceneBase.ZOrder.CHARACTER);
 
 			for (int i = 0; i < BODY_DIV_COUNT; i++)
 			{
@@ -69,7 +70,7 @@ namespace BoonStriker.Main
 				// Body images are stored as a grid: one row per segment and one column per
 				// animation phase, so the phase counter picks the column. Each segment is drawn 6
 				// pixels lower than the one above it.
-				AddDrawable(SceneContext.Image.tornado_enemy_body[m_imagePhaseCounter.Value + i * m_imagePhaseCounter.MaxValue], posInt - X, -21 + i * 6, 768);
+				AddDrawable(SceneContext.Image.tornado_enemy_body[m_imagePhaseCounter.Value + i * m_imagePhaseCounter.MaxValue], posInt - X, -21 + i * 6, SceneBase.ZOrder.CHARACTER);
 			}
 		}
 

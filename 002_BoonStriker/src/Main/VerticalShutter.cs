@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using DxLibDLL;
 
+using BoonStriker.Common;
 using Symedor.GameEngine.Util;
 using Symedor.GameEngine.DxLib.Graphics;
 using Symedor.GameEngine.Region;
@@ -69,7 +70,7 @@ namespace BoonStriker.Main {
 		protected override void AfterStep() {
 			// Draws the shutter as stacked tiles from the top down to m_shutterY.
 			for ( int y = 0; y < m_shutterY; y += this.SceneContext.Image.vertical_shutter.SizeY ) {
-				this.AddDrawable(this.SceneContext.Image.vertical_shutter, 0, y, 256);
+				this.AddDrawable(this.SceneContext.Image.vertical_shutter, 0, y, SceneBase.ZOrder.BACKGROUND_OBJECT);
 			}
 			base.AfterStep();
 		}

@@ -1,3 +1,4 @@
+using BoonStriker.Common;
 using Symedor.GameEngine.Geometry;
 using Symedor.GameEngine.SimpleAction;
 using Symedor.GameEngine.Region;
@@ -42,7 +43,7 @@ namespace BoonStriker.Main
       {
         m_fpDY += (3 << (PositionFractionalBitCount - 3));
         MoveFixedPoint(m_fpDX, m_fpDY);
-        AddDrawable(SceneContext.Image.weight, 768);
+        AddDrawable(SceneContext.Image.weight, SceneBase.ZOrder.CHARACTER);
         yield return null;
       }
     }

@@ -27,7 +27,7 @@ namespace BoonStriker.StageResult
         {
             // Offscreen 640x480 buffer owned by this scene; it is deleted only when the loop exits
             // normally.
-            int hScreen = DX.MakeScreen(640, 480, DX.FALSE);
+            int hScreen = DX.MakeScreen(GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT, DX.FALSE);
             DxImage image = new DxImage(hScreen);
             // Hit rate divides by at least 1, so a stage with no shots fired shows 0% instead of
             // throwing.
@@ -50,7 +50,7 @@ namespace BoonStriker.StageResult
                 // At i = 200 the mono filter gets -60 and 7; i stops there, so the effect settles.
                 DX.GraphFilter(hScreen, DX.DX_GRAPH_FILTER_MONO, (-60 * i) / 200, (7 * i) / 200);
 
-                AddDrawable(image, 0, 0, 0, null);
+                AddDrawable(image, 0, 0, ZOrder.BACKGROUND, null);
                 foreach (var item in list)
                 {
                     item.Draw();
@@ -64,7 +64,7 @@ namespace BoonStriker.StageResult
                     {
                         MovingText t = new MovingText(this);
                         t.Text = text[c];
-                        t.StartX = -640;
+                        t.StartX = -GlobalConstant.WINDOW_WIDTH;
                         t.EndX = 100;
                         // Rows sit at y = 80, 160, 240, 320 and move only horizontally.
                         t.StartY = t.EndY = (c + 1) * 80;

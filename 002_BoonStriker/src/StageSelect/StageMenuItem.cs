@@ -41,10 +41,10 @@ namespace BoonStriker.StageSelect
       {
         image = m_normalImage;
       }
-      AddDrawable(image, 768);
+      AddDrawable(image, SceneBase.ZOrder.CHARACTER);
       if (image == m_deadImage)
       {        
-        AddDrawable(SceneContext.Image.dead_ribbon, 769);
+        AddDrawable(SceneContext.Image.dead_ribbon, SceneBase.ZOrder.CHARACTER + 1);
       }
     }    
   }

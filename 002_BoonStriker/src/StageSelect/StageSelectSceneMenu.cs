@@ -70,14 +70,14 @@ namespace BoonStriker.StageSelect
             m_menuManager.SelectEnabled = false;
             Sound.ok.Play();
 
-            DxRectangle fadeRectangle = new DxRectangle(0, 0, 640, 480, Color.Black);
+            DxRectangle fadeRectangle = new DxRectangle(0, 0, GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT, Color.Black);
             fadeRectangle.Filled = true;
             DxDrawParameter fadeDrawParameter = new DxDrawParameter();
             fadeDrawParameter.Function = DxDrawParameter.Functions.Blend;
             fadeDrawParameter.BlendMode = DxDrawParameter.EBlendMode.Add;
             for (int time = 0; time < 120; time++)
             {
-                fadeDrawParameter.BlendParameter = time * 255 / 120;
+                fadeDrawParameter.BlendParameter = time * DxDrawParameter.MAX_BLEND_PARAMETER_VALUE / 120;
                 AddDrawable(fadeRectangle, 0, 0, ZOrder.EFFECT, fadeDrawParameter);
                 yield return null;
             }

@@ -35,9 +35,9 @@ namespace BoonStriker.Start
             text.Font = SceneContext.TopScene.DefaultFont;
             text.HorizontalTextAlignment = HorizontalTextAlignment.Center;
 
-            // The label is centered across the item width, 16 pixels down, and drawn above the
-            // cursor layer (1536 against 1024).
-            AddDrawable(text, (this.SelectRegion.MaxX - this.SelectRegion.MinX) / 2, 16, 1536, null);
+            // The label is centered across the item width, 16 pixels down, and drawn on the text
+            // layer, above the cursor.
+            AddDrawable(text, (this.SelectRegion.MaxX - this.SelectRegion.MinX) / 2, 16, SceneBase.ZOrder.TEXT, null);
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 
+using BoonStriker.Common;
 using Symedor.GameEngine;
 using Symedor.GameEngine.Util;
 using Symedor.GameEngine.Graphics;
@@ -78,8 +79,8 @@ namespace BoonStriker.Start {
 				// Confirming needs both an attack press and a selected item. Pressing attack with
 				// nothing selected keeps the menu open.
 				while ( !this.Input.attack.TurnedOn || !m_menuManager.Children.Any(item => item.Selected) ) {
-					this.AddDrawable(this.Image.start, 0, 0, 0, titleDrawParameter);
-					this.AddDrawable(title, 320, 224, 1536);
+					this.AddDrawable(this.Image.start, 0, 0, ZOrder.BACKGROUND, titleDrawParameter);
+					this.AddDrawable(title, 320, 224, ZOrder.TEXT);
 
 					yield return null;
 				}
@@ -88,7 +89,7 @@ namespace BoonStriker.Start {
 				m_menuManager.SelectEnabled = false;
 				this.Sound.ok.Play();
 
-				DxRectangle fadeRectangle = new DxRectangle(0, 0, 640, 480, Color.Black);
+				DxRectangle fadeRectangle = new DxRectangle(0, 0, GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT, Color.Black);
 				fadeRectangle.Filled = true;
 				DxDrawParameter fadeDrawParameter = new DxDrawParameter();
 				fadeDrawParameter.Function = DxDrawParameter.Functions.Blend;
@@ -96,10 +97,10 @@ namespace BoonStriker.Start {
 				for ( int time = 0; time < 120; time++ ) {
 					// The fade runs over 120 frames, with alpha going from 0 up to 252
 					// (119*255/120). It never quite reaches 255.
-					fadeDrawParameter.BlendParameter = time * 255 / 120;
-					this.AddDrawable(fadeRectangle, 0, 0, 1792, fadeDrawParameter);
-					this.AddDrawable(this.Image.start, 0, 0, 0, titleDrawParameter);
-					this.AddDrawable(title, 320, 224, 1536);
+					fadeDrawParameter.BlendParameter = time * DxDrawParameter.MAX_BLEND_PARAMETER_VALUE / 120;
+					this.AddDrawable(fadeRectangle, 0, 0, ZOrder.EFFECT, fadeDrawParameter);
+					this.AddDrawable(this.Image.start, 0, 0, ZOrder.BACKGROUND, titleDrawParameter);
+					this.AddDrawable(title, 320, 224, ZOrder.TEXT);
 
 					yield return null;
 				}

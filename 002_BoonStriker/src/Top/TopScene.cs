@@ -121,7 +121,7 @@ namespace BoonStriker.Top
     {
       ClipCursor = true;
       StageClearStateMap = new Dictionary<StageId, bool>();
-      ScreenshotHandle = DX.MakeGraph(640, 480);
+      ScreenshotHandle = DX.MakeGraph(GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT);
 
       DefaultFont = new DxFont(null, 32, -1, 2);
       EdgeFont = new DxFont(null, 32, -1, 1);
@@ -285,7 +285,7 @@ namespace BoonStriker.Top
       if (m_screenshotRequired)
       {
         m_screenshotRequired = false;
-        DX.GetDrawScreenGraph(0, 0, 640, 480, ScreenshotHandle);
+        DX.GetDrawScreenGraph(0, 0, GlobalConstant.WINDOW_WIDTH, GlobalConstant.WINDOW_HEIGHT, ScreenshotHandle);
       }
     }
   }
