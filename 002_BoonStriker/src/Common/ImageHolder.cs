@@ -4,7 +4,7 @@ using Symedor.GameEngine.DxLib.Graphics;
 namespace BoonStriker.Common
 {
     /// <summary>
-    /// Every marked field is filled from data\image when constructed.
+    /// Every marked field is filled from data/image when constructed.
     /// </summary>
     public class ImageHolder
     {

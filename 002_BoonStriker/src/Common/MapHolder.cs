@@ -4,13 +4,12 @@ using Symedor.GameEngine.Geometry;
 namespace BoonStriker.Common
 {
     /// <summary>
-    /// Tile maps loaded from data\map by the field loader, one per marked field.
+    /// Tile maps loaded from data/map by the field loader, one per marked field.
     /// </summary>
     public class MapHolder
     {
         /// <summary>
-        /// Each FmfTileField field is filled by the loader; the field name presumably picks the map
-        /// file.
+        /// Each FmfTileField field is filled by the loader; the field name picks the map file.
         /// </summary>
         [FmfTileField]
         public IList<ITile<int>> select;

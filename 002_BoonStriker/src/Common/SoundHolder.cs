@@ -29,7 +29,7 @@ namespace BoonStriker.Common {
 		public DxSound battle1; // ミュージック：戦い１
 
 		public SoundHolder() {
-			// The loader is given this holder and the data\sound folder, and fills the DxSound
+			// The loader is given this holder and the data/sound folder, and fills the DxSound
 			// fields above.
 			new DxSoundFieldLoader().Load("data/sound", this);
 		}
